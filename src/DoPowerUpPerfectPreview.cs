@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DoPowerUpPerfectPreview : MonoBehaviour {
+	public CannonScript objCannon = null;
+	
+	public void OnClick () {
+		if(objCannon != null) {
+			// Does nothing when no cannon is assigned.
+			objCannon.ActivatePerfectPreview(true);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class KillBall : MonoBehaviour
+{
+	/// <summary>
+	/// Expects an object named "GameManager" carrying a BallManager.
+	/// </summary>
+	public virtual void OnDeath()
+	{
+		// Broadcast my death - DeBall is managed by swarm balls as well!
+		BallManager ball_manager = (BallManager)GameObject.Find("GameManager").GetComponent("BallManager");
+		ball_manager.KillBall(gameObject);	// If it's the 'master ball' it calls DeBall
+	}
+}

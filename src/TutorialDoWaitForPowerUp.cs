@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class TutorialDoWaitForPowerUp : MonoBehaviour {
+	public GameObject[] messageTarget;
+	public string message = "OnClick";
+	private BallManager objBallManager;
+	private bool waitingPowerUpFinish = false;
+	private bool waitingRoundFinish = false;
+
+	// Use this for initialization
+	public virtual void Start () {
+		if (GameObject.Find("GameManager"))
+			objBallManager = GameObject.Find("GameManager").GetComponent<BallManager>();
+	}
+	public virtual IEnumerator DoWaitForPowerUp() {
+		bool tmpRoundWaitState = true;
+		
+		// Guards against overlapping waits; repeated calls while waiting do nothing.
+		if (waitingPowerUpFinish == tmpRoundWaitState)
+			yield break;
+		
+		waitingPowerUpFinish = true;
+		// Three nested stages: a power-up must become active, then its counter must drop to zero
+		// with pin group 4 fully hit, then any balls left must be launched.
+		while (waitingPowerUpFinish) {
+			yield return null;
+			if (objBallManager.GetPowerUpCounter() > 0) {
+				while (waitingPowerUpFinish) {
+					yield return null;
+					// Index 4 of the pin arrays is compared here; if the power-up ends before that
+					// group is complete, this stage keeps waiting.
+					if (objBallManager.GetPowerUpCounter() == 0 && Globals.selectedBoardHittedPins[4] == Globals.selectedBoardMaxPins[4]) {
+						if (objBallManager.HaveBallsToLaunch()) {
+							while (waitingPowerUpFinish) {
+								yield return null;
+								if (!objBallManager.HaveBallsToLaunch()) {
+									waitingPowerUpFinish = false;
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		
+		// Only reached after the power-up stages finish; the message is sent when the following
+		// round allows a new ball.
+		StartCoroutine("DoWaitForPowerUpEndRound");
+	}
+	
+	public virtual IEnumerator DoWaitForPowerUpEndRound() {
+		bool tmpRoundWaitState = true;
+		
+		if (waitingRoundFinish == tmpRoundWaitState)
+			yield break;
+		
+		waitingRoundFinish = true;
+		while (true) {
+			yield return null;
+			if (objBallManager.CanThrowNewBall() == true) {
+				break;
+			}
+		}
+		DoSendMessage();
+		waitingRoundFinish = false;
+	}
+	
+	public virtual void DoSendMessage() {
+		if (messageTarget.Length > 0) {
+			foreach (GameObject objTarget in messageTarget) {
+				objTarget.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+			}
+		} else {
+			SendMessage(message, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+	
+	public virtual void Main () {
+	
+	}
+}
