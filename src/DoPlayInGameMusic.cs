@@ -7,6 +7,6 @@ public class DoPlayInGameMusic : MonoBehaviour {
 		// The guard avoids modulo by zero. With 3 tracks, board 4 plays the track after InGame1,
 		// so in-game tracks must be consecutive in the enum.
 		if(Globals.GetNumBoardMusics() != 0)
-			Globals.PlayMusic((tMusicType)((int)(tMusicType.InGame1) + Globals.GetSelectedBoard() % Globals.GetNumBoardMusics()));
+			Globals.PlayMusic((tMusicType)((int)(tMusicType.InGame01) + Globals.GetSelectedBoard() % Globals.GetNumBoardMusics()));
 	}
 }

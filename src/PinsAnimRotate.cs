@@ -22,7 +22,7 @@ public class PinsAnimRotate : MonoBehaviour
 	
 	public virtual void Start () // Start has to be called for multi levels to work
 	{
-		
+		StartCoroutine("CustomUpdate");
 	}
 	
 	public virtual IEnumerator CustomUpdate ()
