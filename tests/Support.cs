@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -28,17 +30,21 @@ public abstract class GameTest : IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Empties the world and puts every static of the game back as at load.</summary>
+	static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
+
+	/// <summary>Empties the world and puts every static of the game back as it was at load.</summary>
 	protected static void Restart()
 	{
 		Engine.Reset();
-		foreach (Type type in typeof(Globals).Assembly.GetTypes())
-		{
-			if (type.IsGenericTypeDefinition) continue;
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-			type.TypeInitializer?.Invoke(null, null);
-		}
+		if (initialStatics.Count == 0)
+			foreach (Type type in typeof(Globals).Assembly.GetTypes())
+				if (!type.IsGenericTypeDefinition)
+				{
+					RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = f.GetValue(null);
+				}
+		foreach (KeyValuePair<FieldInfo, object> kv in initialStatics) kv.Key.SetValue(null, kv.Value);
 	}
 
 	/// <summary>The first scene's Globals in place, awake and started: play begins behind the licence check.</summary>
