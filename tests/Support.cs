@@ -99,6 +99,26 @@ public abstract class GameTest : IDisposable
 		return cam;
 	}
 
+	/// <summary>A pin as the boards hold it: its look from face children (two per type) or from "face/PlaneBack".</summary>
+	protected static GameObject Pin(string name, GameObject parent, tPinType type, bool withFaces = false)
+	{
+		GameObject pin = Obj(name, parent);
+		pin.AddComponent<SphereCollider>();
+		Transform[] faces = new Transform[12];
+		if (withFaces)
+		{
+			Obj("PlaneBack", pin);
+			for (int i = 0; i < 12; i++) faces[i] = Obj("Face" + i, pin).transform;
+		}
+		else WithRenderer(Obj("PlaneBack", Obj("face", pin)));
+		ObjPin objPin = pin.AddComponent<ObjPin>();
+		objPin.faces = faces;
+		objPin.pinType = type;
+		objPin.onHitMessage = new ObjMessage[0];
+		objPin.colors = new[] { Color.white, Color.white, Color.black, Color.white, Color.white, Color.white };
+		return pin;
+	}
+
 	/// <summary>A clickable object: a collider and a Button3D, with the given script.</summary>
 	protected static T Button<T>(string name, GameObject parent, float x, float y) where T : Component
 	{
