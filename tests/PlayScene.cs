@@ -63,6 +63,7 @@ public abstract class PlayTest : GameTest
 		fx.textMsgCongrats = Template("MsgCongrats", false);
 		fx.textMsgLose = Template("MsgLose", false);
 		GameObject remaining = Obj("MsgBallsRemaining");
+		remaining.tag = "MsgBallsRemaining";
 		Text("txtBallsTotal", remaining);
 		fx.textMsgBallsRemaining = Engine.MakeTemplate(remaining);
 
@@ -178,7 +179,7 @@ public abstract class PlayTest : GameTest
 		Engine.RegisterScene("4_2D Game", GameScene);
 		Engine.RegisterScene("board_A02", BoardScene);
 		Application.LoadLevel("4_2D Game");
-		Engine.Run(1.3f);
+		Engine.Run(1.5f);
 		manager = GameObject.Find("GameManager").GetComponent<BallManager>();
 		cannon = GameObject.Find("Cannon").GetComponent<CannonScript>();
 	}
