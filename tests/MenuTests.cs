@@ -39,6 +39,7 @@ public class MenuTests : GameTest
 			Button<DoScreen>("cmdOptions", null, -5f, 20f).screen = tScreenType.ScreenOptions;
 			Button<DoScreen>("cmdClose", null, 0f, 20f).screen = tScreenType.ScreenNone;
 			Button<DoLoadLevel>("cmdPlay", null, 5f, 20f).levelToLoad = "3_BoardSelect";
+			Button<DoLoadLevelAsync>("cmdPlayAsync", null, 5f, 25f).levelToLoad = "3_BoardSelect";
 			Obj("QuitCheck").AddComponent<CheckQuitToSystem>();
 			Obj("Child", Obj("Panel")).AddComponent<DoActivateDeactivate>();
 		});
@@ -70,7 +71,10 @@ public class MenuTests : GameTest
 		Assert.NotNull(GameObject.Find("Back"));
 		Assert.Null(GameObject.Find("cmdPlay"));
 		Tap(KeyCode.Escape);
-		Assert.NotNull(GameObject.Find("cmdPlay"));
+		Click(GameObject.Find("cmdPlayAsync"));
+		Assert.Null(GameObject.Find("Back"));
+		Engine.Step();
+		Assert.NotNull(GameObject.Find("Back"));
 	}
 
 	[Fact]

@@ -176,8 +176,13 @@ public class RoundTests : PlayTest
 		Click(perfect);
 		Assert.True(cannon.extendedPreview);
 		Assert.Equal(1, manager.GetPowerUpCounter());
-		Engine.Step();
-		GameObject[] previews = GameObject.FindGameObjectsWithTag("BallPreview");
+		// Physics previews are thrown at most once per 0.2 s of real time.
+		GameObject[] previews;
+		for (int i = 0; (previews = GameObject.FindGameObjectsWithTag("BallPreview")).Length == 0 && i < 50; i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			Engine.Step();
+		}
 		Assert.NotEmpty(previews);
 		Assert.All(previews, p => Assert.Equal(new Vector3(0f, -1f, 0f), p.rigidbody.velocity));
 

@@ -303,6 +303,7 @@ namespace UnityEngine
 				{
 					if (mb.awake && mb.enabled) Call(mb, "OnDisable", false);
 					StopRoutines(mb, null);
+					CancelInvokes(mb, null);
 				}
 			}
 		}
@@ -404,7 +405,7 @@ namespace UnityEngine
 			foreach (Timer t in timers.ToArray())
 			{
 				if (t.cancelled || t.owner.destroyed) { t.cancelled = true; continue; }
-				if (time < t.due - Epsilon || !t.owner.go.activeSelf) continue;
+				if (time < t.due - Epsilon) continue;
 				if (t.rate > 0) t.due += t.rate; else t.cancelled = true;
 				Call(t.owner, t.method, false);
 			}
