@@ -91,7 +91,11 @@ namespace UnityEngine
 		/// <summary>Empties the world: objects, scenes, timers, input, time, and the saved preferences cache.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear();
 			pendingWake.Clear();
 			routines.Clear();
@@ -484,7 +488,7 @@ namespace UnityEngine
 				return n;
 			}
 			Type type = value.GetType();
-			if (type.IsValueType || type == typeof(string) || !type.IsSerializable || typeof(Delegate).IsAssignableFrom(type)) return value;
+			if (type.IsValueType || !type.IsSerializable || type.Assembly == typeof(object).Assembly) return value;
 			object copy = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : RuntimeHelpers.GetUninitializedObject(type);
 			CopyFields(value, copy, map);
 			return copy;
