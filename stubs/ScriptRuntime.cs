@@ -25,8 +25,7 @@ namespace UnityScript.Lang
 	{
 		readonly object[] items;
 		public Array(object[] items) { this.items = items; }
-		public object this[int index] { get { return items[index]; } set { items[index] = value; } }
-		public int length { get { return items.Length; } }
+		public object this[int index] { get { return items[index]; } }
 	}
 
 	public static class UnityRuntimeServices
