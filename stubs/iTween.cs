@@ -29,8 +29,8 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, string method, Hashtable args)
 	{
-		foreach (iTween old in target.GetComponentsInChildren(typeof(iTween), true))
-			if (old.gameObject == target && old.method == method)
+		foreach (Component c in target.components)
+			if (c is iTween old && old.method == method)
 			{
 				old.method = null;
 				Destroy(old);
