@@ -2,11 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// Turns a "Fire1" press over this object's collider into OnStartClick, and the release over the same
-/// collider into OnClick with its GUI sound.
+/// collider into OnClick with its GUI sound and the messages of onClickMessage.
 /// </summary>
 [System.Serializable]
 public class Button3D : MonoBehaviour {
 	public tSoundGUI soundGUI = tSoundGUI.None;
+	public ObjMessage[] onClickMessage = new ObjMessage[0];
 	
 	private bool pressed = false;
 	
@@ -19,6 +20,9 @@ public class Button3D : MonoBehaviour {
 			if(pressed && IsMouseOver()) {
 				SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				Globals.PlaySoundGUI(soundGUI);
+				foreach(ObjMessage om in onClickMessage)
+					if(om.target != null && om.message != null && om.message != string.Empty)
+						om.target.SendMessage(om.message, SendMessageOptions.DontRequireReceiver);
 			}
 			pressed = false;
 		}

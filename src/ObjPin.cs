@@ -67,6 +67,7 @@ public class ObjPin : MonoBehaviour
 		{
 			// pintype has its own texture
 			faceTransform.renderer.material.CopyPropertiesFromMaterial(Globals.pinMat[(int)pinType]);
+			currentFace = faceTransform;
 		}
 		else
 		{

@@ -245,31 +245,44 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { 100f, 100f, 0f }, PagesX(pages));
 	}
 
+	static GameObject PageButton(string name, float x, PageNavigation nav, string message)
+	{
+		GameObject go = Obj(name, null, x, 10f);
+		go.AddComponent<Collider>().size = new Vector3(2f, 2f, 1f);
+		go.AddComponent<Button3D>().onClickMessage = new[] { new ObjMessage { target = nav.gameObject, message = message } };
+		return go;
+	}
+
 	[Fact]
-	public void PageNavigation_ClampsAtTheEndsOrWrapsWhenCycling()
+	public void J14_PageButtonsTurnPagesAndHideAtTheEndsOrWrapWhenCycling()
 	{
 		StartGlobals();
+		MainCamera();
 		PageNavigation nav = Obj("Pages").AddComponent<PageNavigation>();
 		GameObject[] pages = { Obj("P0"), Obj("P1"), Obj("P2") };
 		nav.pages = pages;
-		nav.cmdBack = Obj("Back");
-		nav.cmdNext = Obj("Next");
+		nav.cmdBack = PageButton("Back", -5f, nav, "DoShowPrevPage");
+		nav.cmdNext = PageButton("Next", 5f, nav, "DoShowNextPage");
 		Engine.Step();
 		Assert.Equal(new[] { true, false, false }, pages.Select(p => p.active));
 		Assert.False(nav.cmdBack.active);
-		nav.SendMessage("DoShowPrevPage");
+		Click(nav.cmdBack);
 		Assert.True(pages[0].active);
 		Engine.Run(3f);
 		Assert.True(pages[1].active && nav.cmdBack.active && nav.cmdNext.active);
-		nav.SendMessage("DoShowNextPage");
-		nav.SendMessage("DoShowNextPage");
+		Click(nav.cmdBack);
+		Assert.True(pages[0].active);
+		Click(nav.cmdNext);
+		Click(nav.cmdNext);
 		Assert.Equal(new[] { false, false, true }, pages.Select(p => p.active));
 		Assert.False(nav.cmdNext.active);
 
 		nav.cyclePages = true;
-		nav.SendMessage("DoShowNextPage");
-		Assert.True(pages[0].active);
-		nav.SendMessage("DoShowPrevPage");
+		Click(nav.cmdBack);
+		Click(nav.cmdBack);
+		Click(nav.cmdBack);
 		Assert.True(pages[2].active);
+		Engine.Run(3f);
+		Assert.True(pages[0].active);
 	}
 }

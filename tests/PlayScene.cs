@@ -147,7 +147,7 @@ public abstract class PlayTest : GameTest
 			("M1", tPinType.Multiplier, 6f, 20f), ("S1", tPinType.Special, -6f, 16f), ("S2", tPinType.Special, 6f, 16f) };
 		foreach (var (name, type, x, y) in pins)
 		{
-			GameObject pin = Pin(name, board, type, true);
+			GameObject pin = Pin(name, board, type, name != "C2");
 			pin.transform.localPosition = new Vector3(x, y, 0f);
 			pin.AddComponent<FlagPinAtCollision>();
 			pin.AddComponent<PinFX>();

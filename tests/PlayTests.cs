@@ -95,10 +95,10 @@ public class PlayTests : PlayTest
 		Assert.True(prizes.Find("TextPot_03").gameObject.active && prizes.Find("Text_03").gameObject.active);
 		Assert.Single(Shown("MsgWin"));
 
-		GameObject c1 = GameObject.Find("C1");
-		c1.SendMessage("OnCollisionStay", Touch(ball, 0f));
-		Assert.True(c1.collider.isTrigger);
-		Assert.Equal(new Vector3(0.35f, 0.35f, 0.35f), c1.transform.localScale);
+		GameObject c2 = GameObject.Find("C2");
+		c2.SendMessage("OnCollisionStay", Touch(ball, 0f));
+		Assert.True(c2.collider.isTrigger);
+		Assert.Equal(new Vector3(0.35f, 0.35f, 0.35f), c2.transform.localScale);
 
 		GameObject.Find("Ring").SendMessage("OnCollisionEnter", Touch(ball));
 		Assert.Equal(new Vector3(-2f, -1f, 0f), ball.rigidbody.velocity);

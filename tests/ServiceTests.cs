@@ -20,19 +20,19 @@ public class ServiceTests : GameTest
 		Engine.Step();
 		Assert.True(second == null);
 		Assert.True(ads);
+		Assert.Equal(4, AdMgr.Requests.Count);
 	}
 
 	[Fact]
 	public void J16_OnlineServiceIsUsedOnlyWhenEnabledInitialisedAndLoggedIn()
 	{
 		StartGlobals();
-		Obj("Feint").AddComponent<OpenFeintController>().runSilently = false;
-		Engine.Step();
 		OpenFeintController.ReportAchievement(1);
 		OpenFeintController.ViewDashboard();
 		Assert.Empty(OpenFeintFacade.Requests);
 
 		OpenFeintController.isEnabled = true;
+		Obj("Feint").AddComponent<OpenFeintController>().runSilently = false;
 		GameObject other = Obj("Feint2");
 		other.AddComponent<OpenFeintController>().runSilently = false;
 		GameObject icon = Obj("FeintIcon");

@@ -21,7 +21,7 @@ public class VisualTests : GameTest
 	}
 
 	[Fact]
-	public void PinsAnimRotate_TurnsEveryThirdStepKeepingItsPinsUpright()
+	public void PinsAnimRotate_TurnsEveryThirdStepKeepingItsPinsUprightAndStopsWithTimeFrozen()
 	{
 		MainCamera();
 		GameObject ring = Obj("Ring");
@@ -31,6 +31,9 @@ public class VisualTests : GameTest
 		Assert.Equal(new Vector3(0f, 0f, 30f), ring.transform.localEulerAngles);
 		Assert.Equal(Vector3.up, pin.transform.up);
 		Assert.Equal(new Vector3(2f * Mathf.Cos(Mathf.PI / 6f), 1f, 0f), pin.transform.position);
+		Time.timeScale = 0f;
+		Engine.Step(9);
+		Assert.Equal(new Vector3(0f, 0f, 30f), ring.transform.localEulerAngles);
 	}
 
 	[Fact]

@@ -133,7 +133,7 @@ namespace UnityEngine
 				realtime += frameTime;
 				Flush();
 				StartPass();
-				CallAll("FixedUpdate");
+				if (Time.timeScale > 0f) CallAll("FixedUpdate");
 				StartPass();
 				CallAll("Update");
 				RunRoutines();
@@ -163,11 +163,17 @@ namespace UnityEngine
 		static void StartPass()
 		{
 			foreach (MonoBehaviour mb in LiveScripts())
-				if (!mb.started)
+				if (!mb.started && !MarkedForDestroy(mb))
 				{
 					mb.started = true;
 					if (Call(mb, "Start", false) is IEnumerator e) StartRoutine(mb, e, null);
 				}
+		}
+
+		// A script or object destroyed before its first frame gets no Start.
+		static bool MarkedForDestroy(MonoBehaviour mb)
+		{
+			return destroys.Exists(d => (ReferenceEquals(d.Key, mb) || ReferenceEquals(d.Key, mb.go)) && d.Value <= time + Epsilon);
 		}
 
 		static void CallAll(string method)
