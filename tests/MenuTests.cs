@@ -169,10 +169,7 @@ public class MenuTests : GameTest
 			MainCamera();
 			GameObject button = Obj("ButtonBoard");
 			ButtonBoard buttonBoard = button.AddComponent<ButtonBoard>();
-			GameObject select = Obj("cmdSelect", button);
-			select.AddComponent<Collider>().size = new Vector3(2f, 2f, 1f);
-			select.AddComponent<Button3D>();
-			select.AddComponent<DoSelectBoardAndLevel>();
+			GameObject select = Button<DoSelectBoardAndLevel>("cmdSelect", button, 0f, 0f).gameObject;
 			Text("txtNumBoard", select);
 			Text("txtScore", select);
 			Obj("cmdLock", select);
@@ -247,10 +244,9 @@ public class MenuTests : GameTest
 
 	static GameObject PageButton(string name, float x, PageNavigation nav, string message)
 	{
-		GameObject go = Obj(name, null, x, 10f);
-		go.AddComponent<Collider>().size = new Vector3(2f, 2f, 1f);
-		go.AddComponent<Button3D>().onClickMessage = new[] { new ObjMessage { target = nav.gameObject, message = message } };
-		return go;
+		Button3D button = Clickable(name, null, x, 10f);
+		button.onClickMessage = new[] { new ObjMessage { target = nav.gameObject, message = message } };
+		return button.gameObject;
 	}
 
 	[Fact]

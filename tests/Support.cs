@@ -119,13 +119,18 @@ public abstract class GameTest : IDisposable
 		return pin;
 	}
 
-	/// <summary>A clickable object: a collider and a Button3D, with the given script.</summary>
-	protected static T Button<T>(string name, GameObject parent, float x, float y) where T : Component
+	/// <summary>A clickable object: a collider and a Button3D.</summary>
+	protected static Button3D Clickable(string name, GameObject parent, float x, float y)
 	{
 		GameObject go = Obj(name, parent, x, y);
 		go.AddComponent<Collider>().size = new Vector3(2f, 2f, 1f);
-		go.AddComponent<Button3D>();
-		return go.AddComponent<T>();
+		return go.AddComponent<Button3D>();
+	}
+
+	/// <summary>A clickable object with the given script.</summary>
+	protected static T Button<T>(string name, GameObject parent, float x, float y) where T : Component
+	{
+		return Clickable(name, parent, x, y).gameObject.AddComponent<T>();
 	}
 
 	protected static void MouseAt(GameObject go)
