@@ -22,12 +22,10 @@ public class AdMgrController : MonoBehaviour
 		{
 			instance = this;
 			DontDestroyOnLoad(this);
+			adMgr = new AdMgr();
 		}
 		else
 			Destroy(gameObject);
-		
-		// Still runs for a duplicate before it is destroyed, replacing the shared adMgr.
-		adMgr = new AdMgr();
 	}
 	
 	public virtual void Start()

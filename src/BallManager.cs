@@ -871,7 +871,7 @@ public class BallManager : MonoBehaviour
 		// hit.
 		if (Globals.selectedBoardHittedPins[2] == Globals.selectedBoardMaxPins[2])
 		{
-			bool achievmentExpert = numRounds == maxRounds - 1;
+			bool achievmentExpert = numRounds == maxRounds;
 			AchievementsManager.ProcessAchievementsEndBoard(achievmentExpert);
 			// Each remaining round, including extra ones, is worth 2000 points. Example: 3 rounds
 			// left gives 6000.

@@ -122,7 +122,7 @@ public class CannonScript : MonoBehaviour {
 
   // Taca o frame de atirar para cima
   public void MoveFrameShootUp() {  
-    // Resets the cached state so a later ShowFrameShootUp(false) still runs after this move.
+    // Resets the cached state so a later ShowFrameShootUp(true) brings the frame back down.
     lastShowFrameShootUp = false;
 
     float time = 0.3f;
@@ -423,6 +423,7 @@ public class CannonScript : MonoBehaviour {
 
     //Corrige valores negativos
     if(prevAngle + angle < 0) prevAngle += 360;
+    if(prevAngle + angle >= 360) prevAngle -= 360;
 
     if(prevAngle + angle <= 80.0f && angle > 0 || (prevAngle + angle - 360 >= -180 && angle > 0) ||
        prevAngle + angle - 360 >= -80.0f && angle < 0 || (prevAngle + angle <= 180 && angle < 0)) {

@@ -17,9 +17,9 @@ public class CheckIfFeintIsEnabled : MonoBehaviour {
 		while(true) {
 			yield return null;
 			// Initialized but logged out leaves the material as it was.
-			if(!OpenFeintController.IsInitialized() && gameObject.renderer.material != matNotInitialized)
+			if(!OpenFeintController.IsInitialized() && gameObject.renderer.sharedMaterial != matNotInitialized)
 				gameObject.renderer.material = matNotInitialized;
-			else if(OpenFeintController.IsInitialized() && OpenFeintController.IsUserLoggedIn() && gameObject.renderer.material != matFeintOk)
+			else if(OpenFeintController.IsInitialized() && OpenFeintController.IsUserLoggedIn() && gameObject.renderer.sharedMaterial != matFeintOk)
 				gameObject.renderer.material = matFeintOk;
 		}
 	}

@@ -13,6 +13,7 @@ public class DoFlipCoin : MonoBehaviour {
   void OnEnable () {
     // Turns by turnDegree every 0.02 seconds, independent of frame rate; the repeat restarts each
     // time the object is enabled.
+    CancelInvoke("CustomUpdate");
     InvokeRepeating("CustomUpdate", 0.0f, 0.02f);
   }
 

@@ -227,6 +227,7 @@ public class Globals : MonoBehaviour
 			for (int i=(gameSavedVersion + 1);i<=gameVersion;i++)
 				UpgradeToVersion(i);
 		}
+		PlayerPrefs.SetInt("GameSavedVersion", gameVersion);
 	}
 	
 	public static void UpgradeToVersion(int version)

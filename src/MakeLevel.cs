@@ -35,8 +35,8 @@ public class MakeLevel : MonoBehaviour
 	
 	public virtual System.Collections.IEnumerator CustomUpdate()
 	{
-		// Loops every frame until Cannon and Board are both found; ready is set and GC runs on
-		// each frame loading is idle, even before they are found.
+		// Loops every frame until Cannon and Board are both found; ready is set and GC runs once
+		// they are.
 		while (levelLoadStarted)
 		{
 			// Pausa este processo em esta linha até a próxima iteração de atualização.
@@ -70,13 +70,13 @@ public class MakeLevel : MonoBehaviour
 					
 					// All ok - adjust parent of cannon (makes easier aim, scale, etc.)
 					cannon.transform.parent = board.transform;
+					
+					// Setup an indicator that we can start playing
+					Globals.SetReadyToPlay(true);
+					
+					// Call the Garbage Collector
+					GC.Collect();
 				}
-				
-				// Setup an indicator that we can start playing
-				Globals.SetReadyToPlay(true);
-				
-				// Call the Garbage Collector
-				GC.Collect();
 			}
 		}
 	}

@@ -15,7 +15,7 @@ public class ObjBumper : MonoBehaviour
 
 	double	lerp;
 	/// <summary>
-	/// One full blink lasts 0.2 s; lerp goes from 1 to 0 in steps of deltaTime / 0.2.
+	/// One full blink lasts 0.2 s; lerp goes from 1 to 0 in steps of 0.05 / 0.2, one per UpdateLerp call.
 	/// </summary>
 	double	lerpSecs = 0.2f;
 
@@ -29,7 +29,7 @@ public class ObjBumper : MonoBehaviour
 		if (lerp >= 0)
 		{
 			// Blink it...
-			lerp -= Time.deltaTime/lerpSecs;
+			lerp -= 0.05f/lerpSecs;
 			if (lerp >= 0)
 				bumperCover.renderer.material.Lerp(matDefault, matBlink, (float)lerp);
 			else

@@ -67,9 +67,7 @@ public class PinsMakeCircle : MonoBehaviour
 				objPin.transform.parent = transform;
 				
 				pos = transform.TransformPoint(pos);
-				// Translate takes the already world-space point, so the result also depends on
-				// where the template itself sits.
-				objPin.transform.Translate(pos);
+				objPin.transform.position = pos;
 				
 				objPin.tag = "PinUndefined";
 			}

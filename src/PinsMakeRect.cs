@@ -115,7 +115,7 @@ public class PinsMakeRect : MonoBehaviour
 					(objPin.GetComponent(typeof(ObjPin)) as ObjPin).pinType = tPinType.Undefined;
 					objPin.transform.parent = transform;
 					// Same position formula as the gizmos, kept in step so the preview matches.
-					objPin.transform.Translate(transform.TransformPoint((col - numCols / 2 + 0.5f * ((numCols + 1) % 2) + 0.5f) * distX - distX/2 + (distX/2) * evenOddDif, -(row - numRows / 2 + 0.5f * ((numRows + 1) % 2)) * distY, 0));
+					objPin.transform.position = transform.TransformPoint((col - numCols / 2 + 0.5f * ((numCols + 1) % 2) + 0.5f) * distX - distX/2 + (distX/2) * evenOddDif, -(row - numRows / 2 + 0.5f * ((numRows + 1) % 2)) * distY, 0);
 					objPin.tag = "PinUndefined";
 					
 					// Set pin color

@@ -40,6 +40,7 @@ public class TutorialDoWaitForPowerUp : MonoBehaviour {
 								}
 							}
 						}
+						waitingPowerUpFinish = false;
 					}
 				}
 			}

@@ -1,15 +1,17 @@
 // Stand-ins for the ad service (AdMgr) and the online scores and achievements service
-// (OpenFeintFacade), neither available here. Both only record what was asked of them; the player is
-// not logged in to the online service unless a test's own call logs the stand-in in.
+// (OpenFeintFacade), neither available here. Both only record what was asked of them (an ad manager
+// asked before its Init says so); the player is not logged in to the online service unless a test's
+// own call logs the stand-in in.
 using System.Collections.Generic;
 
 public class AdMgr
 {
 	public static readonly List<string> Requests = new List<string>();
+	bool initialized;
 
-	public void Init(string appId) { Requests.Add("Init " + appId); }
-	public void EnableAds() { Requests.Add("EnableAds"); }
-	public void DisableAds() { Requests.Add("DisableAds"); }
+	public void Init(string appId) { initialized = true; Requests.Add("Init " + appId); }
+	public void EnableAds() { Requests.Add(initialized ? "EnableAds" : "EnableAds before Init"); }
+	public void DisableAds() { Requests.Add(initialized ? "DisableAds" : "DisableAds before Init"); }
 
 	internal static void Reset() { Requests.Clear(); }
 }

@@ -21,6 +21,7 @@ public class BoardTests : GameTest
 		WithRenderer(Obj("BoardBackground", board));
 		GameObject facesPin = Engine.MakeTemplate(Pin("RectPin", null, tPinType.Undefined, true));
 		GameObject plainPin = Engine.MakeTemplate(Pin("PlainPin", null, tPinType.Undefined));
+		facesPin.transform.position = plainPin.transform.position = new Vector3(5f, 5f, 0f);
 
 		PinsMakeRect rect = Obj("Rect", board, 0f, 20f).AddComponent<PinsMakeRect>();
 		rect.numCols = 3;
@@ -80,9 +81,11 @@ public class BoardTests : GameTest
 
 		Globals.SetSelectedBoard(0);
 		Engine.RegisterScene("board_A01", () => { });
+		Globals.SetReadyToPlay(false);
 		Application.LoadLevel("4_2D Game");
-		Engine.Step(2);
+		Engine.Step(5);
 		Assert.Equal("Tutorial", GameObject.Find("BoardTextHeader").GetComponent<TextMesh>().text);
+		Assert.False(Globals.IsReadyToPlay());
 	}
 
 	[Fact]

@@ -14,9 +14,9 @@ public class PlayTests : PlayTest
 		Assert.Equal(10, points.Length);
 		Assert.Equal(new Vector3(0f, 25f, 0f), points[5].transform.position);
 
-		Click(GameObject.Find("cmdRight"));
-		Click(GameObject.Find("cmdRight"));
-		Click(GameObject.Find("cmdRight"));
+		Click(GameObject.Find("cmdLeft"));
+		Click(GameObject.Find("cmdLeft"));
+		for (int i = 0; i < 5; i++) Click(GameObject.Find("cmdRight"));
 		Assert.Equal(60f, cannon.GetAngle());
 		Assert.Equal(new Vector3(Mathf.Sin(Mathf.PI / 3f), -0.5f, 0f), cannon.transform.forward);
 
@@ -104,7 +104,7 @@ public class PlayTests : PlayTest
 		Assert.Equal(new Vector3(-2f, -1f, 0f), ball.rigidbody.velocity);
 		Assert.True(GameObject.Find("Bumper").GetComponent<AudioSource>().isPlaying);
 		Engine.Step();
-		Assert.Equal(0.9f, GameObject.Find("Cover").renderer.sharedMaterial.color.r, 3);
+		Assert.Equal(0.75f, GameObject.Find("Cover").renderer.sharedMaterial.color.r, 3);
 		Engine.Run(0.6f);
 		Assert.Equal(0f, GameObject.Find("Cover").renderer.sharedMaterial.color.r, 3);
 	}

@@ -21,6 +21,8 @@ public class ServiceTests : GameTest
 		Assert.True(second == null);
 		Assert.True(ads);
 		Assert.Equal(4, AdMgr.Requests.Count);
+		AdMgrController.DisableAds();
+		Assert.Equal("DisableAds", AdMgr.Requests[4]);
 	}
 
 	[Fact]

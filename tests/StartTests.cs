@@ -55,5 +55,6 @@ public class StartTests : GameTest
 		Assert.False(Globals.IsSoundEnabled());
 		Assert.Equal(0.5f, Globals.GetSoundVolume());
 		Assert.False(Globals.IsFirstRun());
+		Assert.Equal(1, PlayerPrefs.GetInt("GameSavedVersion"));
 	}
 }

@@ -65,5 +65,16 @@ public class TutorialTests : PlayTest
 		Assert.Empty(probe.received);
 		Engine.Run(0.3f);
 		Assert.Equal(new[] { "OnClick" }, probe.received);
+
+		// The power-up runs out with no ball left to launch: the wait still ends with the round.
+		wait.SendMessage("DoWaitForPowerUp");
+		Engine.Run(0.4f);
+		ball = Shoot();
+		manager.CollectPowerUp();
+		Engine.Step();
+		manager.ConsumePowerUp();
+		Pot(1, ball);
+		Engine.Run(2.2f);
+		Assert.Equal(new[] { "OnClick", "OnClick" }, probe.received);
 	}
 }

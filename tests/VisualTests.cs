@@ -118,7 +118,7 @@ public class VisualTests : GameTest
 	}
 
 	[Fact]
-	public void MeshUVAdjust_ScalesTheUVsEveryFrame()
+	public void MeshUVAdjust_ScalesTheMeshsOwnUVsByBothFactorsWithoutBuildingUp()
 	{
 		GameObject go = Obj("Plane");
 		Mesh shared = new Mesh { uv = new[] { new Vector2(1f, 0.5f) } };
@@ -126,7 +126,7 @@ public class VisualTests : GameTest
 		go.AddComponent<MeshUVAdjust>().scale = new Vector2(2f, 3f);
 		Engine.Step(2);
 		Vector2 uv = go.GetComponent<MeshFilter>().mesh.uv[0];
-		Assert.Equal(new[] { 4f, 2f }, new[] { uv.x, uv.y });
+		Assert.Equal(new[] { 2f, 1.5f }, new[] { uv.x, uv.y });
 		Assert.Equal(1f, shared.uv[0].x);
 	}
 
