@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Runs one board: counts rounds and balls, applies the round multiplier to score and pot, drives
@@ -168,38 +166,38 @@ public class BallManager : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)UnityEngine.GameObject.Find("FxManager"))
+		if (GameObject.Find("FxManager"))
 		{
-			myFxManager = (FxManager)UnityEngine.GameObject.Find("FxManager").GetComponent("FxManager");
+			myFxManager = (FxManager)GameObject.Find("FxManager").GetComponent("FxManager");
 		}
-		screenScale = new UnityEngine.Vector2((float)UnityEngine.Screen.width / 9f, (float)UnityEngine.Screen.height / 16f);
+		screenScale = new Vector2(Screen.width / 9f, Screen.height / 16f);
 		if (Globals.IsAdVersion())
 		{
-			rectBallsCount = new UnityEngine.Rect((float)(-UnityEngine.Screen.width) * 0.03f, (float)UnityEngine.Screen.width * 0.1f, (float)UnityEngine.Screen.width * 0.15f, (float)UnityEngine.Screen.width * 0.15f);
-			rectLevelCount = new UnityEngine.Rect((float)UnityEngine.Screen.width * 0.88f, (float)UnityEngine.Screen.width * 0.1f, (float)UnityEngine.Screen.width * 0.15f, (float)UnityEngine.Screen.width * 0.15f);
+			rectBallsCount = new Rect(-Screen.width * 0.03f, Screen.width * 0.1f, Screen.width * 0.15f, Screen.width * 0.15f);
+			rectLevelCount = new Rect(Screen.width * 0.88f, Screen.width * 0.1f, Screen.width * 0.15f, Screen.width * 0.15f);
 		}
 		else
 		{
-			rectBallsCount = new UnityEngine.Rect((float)(-UnityEngine.Screen.width) * 0.03f, (float)(-UnityEngine.Screen.width) * 0.03f, (float)UnityEngine.Screen.width * 0.15f, (float)UnityEngine.Screen.width * 0.15f);
-			rectLevelCount = new UnityEngine.Rect((float)UnityEngine.Screen.width * 0.88f, (float)(-UnityEngine.Screen.width) * 0.03f, (float)UnityEngine.Screen.width * 0.15f, (float)UnityEngine.Screen.width * 0.15f);
+			rectBallsCount = new Rect(-Screen.width * 0.03f, -Screen.width * 0.03f, Screen.width * 0.15f, Screen.width * 0.15f);
+			rectLevelCount = new Rect(Screen.width * 0.88f, -Screen.width * 0.03f, Screen.width * 0.15f, Screen.width * 0.15f);
 		}
-		rectBack = new UnityEngine.Rect((float)UnityEngine.Screen.width * 0.182f, (float)UnityEngine.Screen.height * 0.941f, (float)UnityEngine.Screen.width * 0.277f, (float)UnityEngine.Screen.height * 0.026f);
-		rectFront = new UnityEngine.Rect((float)UnityEngine.Screen.width * 0.182f, (float)UnityEngine.Screen.height * 0.941f, (float)((float)UnityEngine.Screen.width) * 0.0f, (float)UnityEngine.Screen.height * 0.026f);
-		rectPoints = new UnityEngine.Rect((float)UnityEngine.Screen.width * 0.5f, (float)UnityEngine.Screen.height * 0.933f, (float)UnityEngine.Screen.width * 0.45f, (float)UnityEngine.Screen.height * 0.0378f);
+		rectBack = new Rect(Screen.width * 0.182f, Screen.height * 0.941f, Screen.width * 0.277f, Screen.height * 0.026f);
+		rectFront = new Rect(Screen.width * 0.182f, Screen.height * 0.941f, Screen.width * 0.0f, Screen.height * 0.026f);
+		rectPoints = new Rect(Screen.width * 0.5f, Screen.height * 0.933f, Screen.width * 0.45f, Screen.height * 0.0378f);
 		StartGameVars();
 		// Balls use layer 8, previews layer 9 and layer 10 is separate. Previews never collide
 		// with balls or with each other.
-		UnityEngine.Physics.IgnoreLayerCollision(0, 10);
-		UnityEngine.Physics.IgnoreLayerCollision(8, 9);
-		UnityEngine.Physics.IgnoreLayerCollision(9, 9);
-		UnityEngine.Physics.IgnoreLayerCollision(10, 10);
-		previewContainer = UnityEngine.GameObject.Find("PreviewContainer");
-		previewPoints = new UnityEngine.GameObject[maxPreviewPoints];
+		Physics.IgnoreLayerCollision(0, 10);
+		Physics.IgnoreLayerCollision(8, 9);
+		Physics.IgnoreLayerCollision(9, 9);
+		Physics.IgnoreLayerCollision(10, 10);
+		previewContainer = GameObject.Find("PreviewContainer");
+		previewPoints = new GameObject[maxPreviewPoints];
 		for (int i = 0; i < maxPreviewPoints; i++)
 		{
 			// Static preview points are parked at y 300, out of view. Their physics and KillBall
 			// are stripped so they are never counted or collided with.
-			previewPoints[i] = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ballPreviewStaticTemplate, new UnityEngine.Vector3(0f, 300f, 0f), UnityEngine.Quaternion.identity);
+			previewPoints[i] = (GameObject)Instantiate(ballPreviewStaticTemplate, new Vector3(0f, 300f, 0f), Quaternion.identity);
 			previewPoints[i].transform.localScale = ballTemplate.transform.localScale;
 			if (previewContainer != null)
 			{
@@ -208,18 +206,18 @@ public class BallManager : MonoBehaviour
 			KillBall killBall = (KillBall)previewPoints[i].GetComponent("KillBall");
 			if (killBall != null)
 			{
-				UnityEngine.Object.Destroy(killBall);
+				Destroy(killBall);
 			}
 			previewPoints[i].tag = "BallPreview";
 			previewPoints[i].layer = 9;
 			previewPoints[i].active = showPreview;
 			if (previewPoints[i].rigidbody != null)
 			{
-				UnityEngine.Object.Destroy(previewPoints[i].rigidbody);
+				Destroy(previewPoints[i].rigidbody);
 			}
 			if (previewPoints[i].collider != null)
 			{
-				UnityEngine.Object.Destroy(previewPoints[i].collider);
+				Destroy(previewPoints[i].collider);
 			}
 		}
 		pinSoundPitch = 1f;
@@ -252,35 +250,34 @@ public class BallManager : MonoBehaviour
 		UpdateGUI();
 	}
 
-	public virtual UnityEngine.GameObject NewBall(UnityEngine.GameObject launcher, double forceThrow)
+	public virtual GameObject NewBall(GameObject launcher, double forceThrow)
 	{
-		UnityEngine.GameObject gameObject = null;
+		GameObject ball = null;
 		// Returns null when throwing is not allowed or there is no launcher.
 		if (!CanThrowNewBall() || launcher == null)
 		{
-			return gameObject;
+			return ball;
 		}
 		Globals.SetAppScreenCanDarken(false);
 		ballsInGame++;
 		ballsLaunched++;
 		if (ballTemplate != null)
 		{
-			UnityEngine.Vector3 vector = default(UnityEngine.Vector3);
-			vector = launcher.transform.position;
-			vector += launcher.transform.forward * offsetForward;
-			gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ballTemplate, vector, UnityEngine.Quaternion.identity);
-			gameObject.tag = "Ball";
-			gameObject.layer = 8;
-			if (!(forceThrow <= (double)0f))
+			Vector3 position = launcher.transform.position;
+			position += launcher.transform.forward * offsetForward;
+			ball = (GameObject)Instantiate(ballTemplate, position, Quaternion.identity);
+			ball.tag = "Ball";
+			ball.layer = 8;
+			if (forceThrow > 0)
 			{
-				UnityEngine.Rigidbody rigidbody = (UnityEngine.Rigidbody)gameObject.GetComponent(typeof(UnityEngine.Rigidbody));
-				rigidbody.AddForce(launcher.transform.forward * (float)forceThrow, UnityEngine.ForceMode.Impulse);
+				Rigidbody rigidbody = (Rigidbody)ball.GetComponent(typeof(Rigidbody));
+				rigidbody.AddForce(launcher.transform.forward * (float)forceThrow, ForceMode.Impulse);
 			}
 		}
-		return gameObject;
+		return ball;
 	}
 
-	public virtual IEnumerator NewPreviewBall(UnityEngine.GameObject launcher, double forceThrow, bool accurated)
+	public virtual IEnumerator NewPreviewBall(GameObject launcher, double forceThrow, bool accurated)
 	{
 		if (launcher == null)
 		{
@@ -293,8 +290,7 @@ public class BallManager : MonoBehaviour
 				objCannon = (CannonScript)launcher.GetComponent("CannonScript");
 			}
 			// The cannon angle is in degrees and is shifted by 90 before converting to radians.
-			// 0.017453292 is π/180.
-			float angle = (objCannon.GetAngle() - 90) * 0.017453292f;
+			float angle = (objCannon.GetAngle() - 90) * Mathf.Deg2Rad;
 			float time = 0f;
 			for (int i = 0; i < maxPreviewPoints; i++)
 			{
@@ -302,16 +298,16 @@ public class BallManager : MonoBehaviour
 				// ForceMode.Impulse changes velocity by force / mass.
 				float speed = (float)(forceThrow / ballTemplate.rigidbody.mass);
 				float gravity = 20f;
-				float x = speed * time * UnityEngine.Mathf.Cos(angle);
+				float x = speed * time * Mathf.Cos(angle);
 				// A fixed gravity of 20 is used for the arc. The drawn points therefore match the
 				// live ball only when the physics gravity agrees with it.
-				float y = speed * time * UnityEngine.Mathf.Sin(angle) - 0.5f * gravity * UnityEngine.Mathf.Pow(time, 2f);
+				float y = speed * time * Mathf.Sin(angle) - 0.5f * gravity * Mathf.Pow(time, 2f);
 				// The depth offset follows the parent's X tilt, so a tilted board keeps the points
 				// on its surface.
-				float z = y * UnityEngine.Mathf.Sin(launcher.transform.parent.localEulerAngles.x * 0.017453292f);
+				float z = y * Mathf.Sin(launcher.transform.parent.localEulerAngles.x * Mathf.Deg2Rad);
 				if (previewPoints.Length > i)
 				{
-					previewPoints[i].transform.position = new UnityEngine.Vector3(x, y, z) + launcher.transform.position + launcher.transform.forward * offsetForward;
+					previewPoints[i].transform.position = new Vector3(x, y, z) + launcher.transform.position + launcher.transform.forward * offsetForward;
 				}
 				// The arc covers previewTime split into maxPreviewPoints steps. With the defaults
 				// 1 and 10, points sit at t = 0, 0.1 … 0.9 s.
@@ -319,7 +315,6 @@ public class BallManager : MonoBehaviour
 			}
 			yield break;
 		}
-		UnityEngine.GameObject previewBall = null;
 		// Environment.TickCount wraps to a negative value after a long uptime, so the difference
 		// can go negative. Resetting prevTime here lets the throttle below start working again
 		// instead of staying blocked.
@@ -329,7 +324,7 @@ public class BallManager : MonoBehaviour
 		}
 		// Spawns at most one physics preview ball per previewPulse seconds. With the default 0.2
 		// that is one every 200 ms.
-		if (!(Environment.TickCount - prevTime >= previewPulse * 1000f))
+		if (Environment.TickCount - prevTime < previewPulse * 1000f)
 		{
 			yield break;
 		}
@@ -338,17 +333,16 @@ public class BallManager : MonoBehaviour
 		{
 			yield break;
 		}
-		UnityEngine.Vector3 position = default(UnityEngine.Vector3);
-		position = launcher.transform.position;
+		Vector3 position = launcher.transform.position;
 		position += launcher.transform.forward * offsetForward;
 		// The physics preview copies the real ball's collider and rigidbody settings so its path
 		// matches a real throw. It lives for previewTimeAccurated seconds.
-		previewBall = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ballPreviewPhysicsTemplate, position, UnityEngine.Quaternion.identity);
-		UnityEngine.SphereCollider templateCollider = (UnityEngine.SphereCollider)ballTemplate.GetComponent(typeof(UnityEngine.SphereCollider));
+		GameObject previewBall = (GameObject)Instantiate(ballPreviewPhysicsTemplate, position, Quaternion.identity);
+		SphereCollider templateCollider = (SphereCollider)ballTemplate.GetComponent(typeof(SphereCollider));
 		previewBall.transform.localScale = ballTemplate.transform.localScale;
 		previewBall.collider.sharedMaterial = templateCollider.sharedMaterial;
-		((UnityEngine.SphereCollider)previewBall.GetComponent(typeof(UnityEngine.SphereCollider))).radius = templateCollider.radius;
-		((UnityEngine.SphereCollider)previewBall.GetComponent(typeof(UnityEngine.SphereCollider))).center = templateCollider.center;
+		((SphereCollider)previewBall.GetComponent(typeof(SphereCollider))).radius = templateCollider.radius;
+		((SphereCollider)previewBall.GetComponent(typeof(SphereCollider))).center = templateCollider.center;
 		previewBall.rigidbody.mass = ballTemplate.rigidbody.mass;
 		previewBall.rigidbody.drag = ballTemplate.rigidbody.drag;
 		previewBall.rigidbody.angularDrag = ballTemplate.rigidbody.angularDrag;
@@ -361,30 +355,30 @@ public class BallManager : MonoBehaviour
 		{
 			previewBall.transform.parent = previewContainer.transform;
 		}
-		if ((bool)(UnityEngine.Renderer)previewBall.GetComponent(typeof(UnityEngine.Renderer)))
+		if (previewBall.GetComponent(typeof(Renderer)))
 		{
-			UnityEngine.Renderer previewRenderer = (UnityEngine.Renderer)previewBall.GetComponent(typeof(UnityEngine.Renderer));
+			Renderer previewRenderer = (Renderer)previewBall.GetComponent(typeof(Renderer));
 			previewRenderer.enabled = true;
 		}
-		if ((UnityEngine.ParticleEmitter)previewBall.GetComponent(typeof(UnityEngine.ParticleEmitter)) != null)
+		if (previewBall.GetComponent(typeof(ParticleEmitter)) != null)
 		{
-			UnityEngine.ParticleEmitter emitter = (UnityEngine.ParticleEmitter)previewBall.GetComponent(typeof(UnityEngine.ParticleEmitter));
+			ParticleEmitter emitter = (ParticleEmitter)previewBall.GetComponent(typeof(ParticleEmitter));
 			emitter.enabled = false;
 		}
 		KillBall killBall = (KillBall)previewBall.GetComponent("KillBall");
 		if (killBall != null)
 		{
-			UnityEngine.Object.Destroy(killBall);
+			Destroy(killBall);
 		}
 		previewBall.tag = "BallPreview";
 		previewBall.layer = 9;
-		if (!(forceThrow <= (double)0f))
+		if (forceThrow > 0)
 		{
-			UnityEngine.Rigidbody rigidbody = (UnityEngine.Rigidbody)previewBall.GetComponent(typeof(UnityEngine.Rigidbody));
-			rigidbody.AddForce(launcher.transform.forward * (float)forceThrow, UnityEngine.ForceMode.Impulse);
+			Rigidbody rigidbody = (Rigidbody)previewBall.GetComponent(typeof(Rigidbody));
+			rigidbody.AddForce(launcher.transform.forward * (float)forceThrow, ForceMode.Impulse);
 		}
-		yield return new UnityEngine.WaitForSeconds(previewTimeAccurated);
-		UnityEngine.Object.Destroy(previewBall);
+		yield return new WaitForSeconds(previewTimeAccurated);
+		Destroy(previewBall);
 	}
 
 	public virtual void ShowPreview(bool show)
@@ -407,27 +401,27 @@ public class BallManager : MonoBehaviour
 		{
 			// Starts play once, after the level has loaded, all pins are flagged and Globals
 			// reports it is ready.
-			if (firstUpdate && !UnityEngine.Application.isLoadingLevel && Globals.GetSelectedBoardAllPinsFlagged() && Globals.IsReadyToPlay())
+			if (firstUpdate && !Application.isLoadingLevel && Globals.GetSelectedBoardAllPinsFlagged() && Globals.IsReadyToPlay())
 			{
 				firstUpdate = false;
 				pathAnim.Play();
 				UpdateGUI();
 			}
-			if (ballsInGame > 0 && !CanThrowNewBall() && !pathAnim.isPlaying && (!UnityEngine.Input.GetButton("Fire1") || Globals.IsActiveScreenGUI() || IsShowingScores()))
+			if (ballsInGame > 0 && !CanThrowNewBall() && !pathAnim.isPlaying && (!Input.GetButton("Fire1") || Globals.IsActiveScreenGUI() || IsShowingScores()))
 			{
 				float centerX = 0f;
 				float centerY = 0f;
-				UnityEngine.GameObject[] balls = UnityEngine.GameObject.FindGameObjectsWithTag("Ball");
+				GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
 				// The box starts as a zero-size point at the board centre (0, 17.8). Encapsulating
 				// the balls therefore always keeps the centre inside it.
-				UnityEngine.Bounds bounds = new UnityEngine.Bounds(new UnityEngine.Vector3(0f, 17.8f, 0f), new UnityEngine.Vector3(0f, 0f, 0f));
+				Bounds bounds = new Bounds(new Vector3(0f, 17.8f, 0f), new Vector3(0f, 0f, 0f));
 				if (balls.Length > 0)
 				{
 					if (balls.Length > 1)
 					{
-						foreach (UnityEngine.GameObject ball in balls)
+						foreach (GameObject ball in balls)
 						{
-							bounds.Encapsulate(new UnityEngine.Vector3(ball.transform.position.x, ball.transform.position.y, 0f));
+							bounds.Encapsulate(new Vector3(ball.transform.position.x, ball.transform.position.y, 0f));
 						}
 						centerX = bounds.center.x;
 						centerY = bounds.center.y;
@@ -442,13 +436,13 @@ public class BallManager : MonoBehaviour
 				// Example: a box 14 wide gives 16. A box 24 tall gives 24/2 + 6 = 18, which clamps
 				// to 17.8.
 				float zoom = 12f;
-				if (!(bounds.size.x <= 12f))
+				if (bounds.size.x > 12f)
 				{
-					zoom = UnityEngine.Mathf.Clamp(bounds.size.x + 2f, 12f, 17.8f);
+					zoom = Mathf.Clamp(bounds.size.x + 2f, 12f, 17.8f);
 				}
-				if (!(bounds.size.y <= 12f) && !(bounds.size.y / 2f + 6f <= zoom))
+				if (bounds.size.y > 12f && bounds.size.y / 2f + 6f > zoom)
 				{
-					zoom = UnityEngine.Mathf.Clamp(bounds.size.y / 2f + 6f, 12f, 17.8f);
+					zoom = Mathf.Clamp(bounds.size.y / 2f + 6f, 12f, 17.8f);
 				}
 				// A change in the ball count restarts the pan from the current camera, so the view
 				// moves smoothly to the new target.
@@ -456,26 +450,26 @@ public class BallManager : MonoBehaviour
 				{
 					newPosLerp = 0f;
 					prevBallsInGame = ballsInGame;
-					prevCamPos = UnityEngine.Camera.main.transform.position;
-					prevZoomSize = UnityEngine.Camera.main.orthographicSize;
+					prevCamPos = Camera.main.transform.position;
+					prevZoomSize = Camera.main.orthographicSize;
 				}
 				// The inner lerp eases from the previous size to the target. The outer lerp fades
 				// in from the full-board size through zoomLerp.
-				UnityEngine.Camera.main.orthographicSize = UnityEngine.Mathf.Lerp(17.8f, UnityEngine.Mathf.Lerp(prevZoomSize, zoom, newPosLerp), zoomLerp);
+				Camera.main.orthographicSize = Mathf.Lerp(17.8f, Mathf.Lerp(prevZoomSize, zoom, newPosLerp), zoomLerp);
 				// zoomFactor is 0 at full view (17.8) and 1 at closest zoom (12). It limits
 				// panning to ±2.9 in x and ±5.8 in y around the centre, so the view stays on the
 				// board.
 				float zoomFactor = (17.8f - zoom) / 5.8f;
-				float camX = UnityEngine.Mathf.Lerp(0f, UnityEngine.Mathf.Clamp(centerX, -2.9f * zoomFactor, 2.9f * zoomFactor), zoomLerp);
-				float camY = UnityEngine.Mathf.Lerp(17.8f, UnityEngine.Mathf.Clamp(centerY, 17.8f - 5.8f * zoomFactor, 17.8f + 5.8f * zoomFactor), zoomLerp);
-				UnityEngine.Camera.main.transform.position = UnityEngine.Vector3.Lerp(prevCamPos, new UnityEngine.Vector3(camX, camY, -50f), newPosLerp);
+				float camX = Mathf.Lerp(0f, Mathf.Clamp(centerX, -2.9f * zoomFactor, 2.9f * zoomFactor), zoomLerp);
+				float camY = Mathf.Lerp(17.8f, Mathf.Clamp(centerY, 17.8f - 5.8f * zoomFactor, 17.8f + 5.8f * zoomFactor), zoomLerp);
+				Camera.main.transform.position = Vector3.Lerp(prevCamPos, new Vector3(camX, camY, -50f), newPosLerp);
 			}
 			else
 			{
 				// Snaps back to the full-board view and resets the fade-in for the next follow.
 				zoomLerp = 0f;
-				UnityEngine.Camera.main.orthographicSize = 17.8f;
-				UnityEngine.Camera.main.transform.position = new UnityEngine.Vector3(0f, 17.8f, -50f);
+				Camera.main.orthographicSize = 17.8f;
+				Camera.main.transform.position = new Vector3(0f, 17.8f, -50f);
 			}
 			yield return null;
 		}
@@ -485,11 +479,11 @@ public class BallManager : MonoBehaviour
 	{
 		// Steps of 0.01 per physics tick. At Unity's default 0.02 s step both blends take about 2
 		// s.
-		if (!(newPosLerp >= 1f))
+		if (newPosLerp < 1f)
 		{
 			newPosLerp += 0.01f;
 		}
-		if (!(zoomLerp >= 1f))
+		if (zoomLerp < 1f)
 		{
 			zoomLerp += 0.01f;
 		}
@@ -497,14 +491,12 @@ public class BallManager : MonoBehaviour
 
 	public virtual void UpdateMarcadores()
 	{
-		UnityEngine.TextMesh textMesh = null;
-		BottomTrigger bottomTrigger = null;
 		for (int i = 1; i <= 5; i++)
 		{
-			textMesh = (UnityEngine.TextMesh)((UnityEngine.Component)bottomPrizes.Find(RuntimeServices.op_Addition("Text_", i.ToString("00")))).GetComponent(typeof(UnityEngine.TextMesh)) as UnityEngine.TextMesh;
-			bottomTrigger = (BottomTrigger)((UnityEngine.Component)bottomTriggers.Find(RuntimeServices.op_Addition("BottomTrigger", i.ToString("00")))).GetComponent(typeof(BottomTrigger)) as BottomTrigger;
+			TextMesh textMesh = (TextMesh)bottomPrizes.Find("Text_" + i.ToString("00")).GetComponent(typeof(TextMesh));
+			BottomTrigger bottomTrigger = (BottomTrigger)bottomTriggers.Find("BottomTrigger" + i.ToString("00")).GetComponent(typeof(BottomTrigger));
 			// Each pocket label shows its pot multiplier times the current round multiplier.
-			textMesh.text = RuntimeServices.op_Addition("x", Globals.GetPotMultiplier(bottomTrigger.type) * roundMultiplier);
+			textMesh.text = "x" + Globals.GetPotMultiplier(bottomTrigger.type) * roundMultiplier;
 		}
 	}
 
@@ -547,8 +539,8 @@ public class BallManager : MonoBehaviour
 	public virtual void CollectPowerUp()
 	{
 		powerUpCounter++;
-		UnityEngine.TextMesh textMesh = (UnityEngine.TextMesh)textPowerups.GetComponent(typeof(UnityEngine.TextMesh));
-		textMesh.text = RuntimeServices.op_Addition(powerUpCounter, string.Empty);
+		TextMesh textMesh = (TextMesh)textPowerups.GetComponent(typeof(TextMesh));
+		textMesh.text = powerUpCounter.ToString();
 	}
 
 	public virtual bool ConsumePowerUp()
@@ -556,8 +548,8 @@ public class BallManager : MonoBehaviour
 		if (powerUpCounter > 0)
 		{
 			powerUpCounter--;
-			UnityEngine.TextMesh textMesh = (UnityEngine.TextMesh)textPowerups.GetComponent(typeof(UnityEngine.TextMesh));
-			textMesh.text = RuntimeServices.op_Addition(powerUpCounter, string.Empty);
+			TextMesh textMesh = (TextMesh)textPowerups.GetComponent(typeof(TextMesh));
+			textMesh.text = powerUpCounter.ToString();
 			return true;
 		}
 		return false;
@@ -574,25 +566,15 @@ public class BallManager : MonoBehaviour
 		{
 			return;
 		}
-		UnityEngine.Transform transform = default(UnityEngine.Transform);
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(bottomPrizes);
-		while (enumerator.MoveNext())
+		foreach (Transform prize in bottomPrizes)
 		{
-			object current = enumerator.Current;
-			if (!(current is UnityEngine.Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
-			}
-			transform = (UnityEngine.Transform)current;
 			if (activate)
 			{
-				((UnityEngine.Component)transform).gameObject.renderer.material = bottomPrizesOn;
-				UnityRuntimeServices.Update(enumerator, transform);
+				prize.gameObject.renderer.material = bottomPrizesOn;
 			}
 			else
 			{
-				((UnityEngine.Component)transform).gameObject.renderer.material = bottomPrizesOff;
-				UnityRuntimeServices.Update(enumerator, transform);
+				prize.gameObject.renderer.material = bottomPrizesOff;
 			}
 			// The flag is only updated inside the loop. With no children under bottomPrizes it
 			// keeps its previous value.
@@ -600,11 +582,11 @@ public class BallManager : MonoBehaviour
 		}
 	}
 
-	public virtual void KillBall(UnityEngine.GameObject objBall)
+	public virtual void KillBall(GameObject objBall)
 	{
 		if (objBall.CompareTag("Ball"))
 		{
-			UnityEngine.Object.Destroy(objBall);
+			Destroy(objBall);
 			ballsInGame--;
 			if (ballsInGame <= 0)
 			{
@@ -619,7 +601,7 @@ public class BallManager : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(objBall);
+			Destroy(objBall);
 		}
 	}
 
@@ -628,19 +610,19 @@ public class BallManager : MonoBehaviour
 		return ballsInGame;
 	}
 
-	public virtual void KillPin(UnityEngine.GameObject objPin)
+	public virtual void KillPin(GameObject objPin)
 	{
 		objPin.tag = string.Empty;
-		UnityEngine.Object.Destroy(objPin);
+		Destroy(objPin);
 	}
 
-	public virtual void ExtraBall(UnityEngine.GameObject ball)
+	public virtual void ExtraBall(GameObject ball)
 	{
 		StartCoroutine(PosExtraBall(ball));
 		myFxManager.SendMessage("OnPreExtraBall", SendMessageOptions.DontRequireReceiver);
 	}
 
-	public virtual IEnumerator PosExtraBall(UnityEngine.GameObject ball)
+	public virtual IEnumerator PosExtraBall(GameObject ball)
 	{
 		// Waits for ReleasePosExtraBall before granting the ball. Until then CanThrowNewBall stays
 		// false.
@@ -692,8 +674,8 @@ public class BallManager : MonoBehaviour
 	public virtual void AddToPot(int points)
 	{
 		currentPot += points * roundMultiplier;
-		UnityEngine.TextMesh textMesh = (UnityEngine.TextMesh)textPot.GetComponent(typeof(UnityEngine.TextMesh));
-		textMesh.text = RuntimeServices.op_Addition(currentPot, string.Empty);
+		TextMesh textMesh = (TextMesh)textPot.GetComponent(typeof(TextMesh));
+		textMesh.text = currentPot.ToString();
 	}
 
 	public virtual int GetCurrentPot()
@@ -705,10 +687,10 @@ public class BallManager : MonoBehaviour
 	{
 		// Awards one extra round for each pointsToLevel boundary crossed. Example: 9500 plus 1200
 		// gives 10700, which crosses 10000 once, so one ExtraRound.
-		int num = UnityEngine.Mathf.FloorToInt((float)score / pointsToLevel);
+		int levelBefore = Mathf.FloorToInt(score / pointsToLevel);
 		score += points * roundMultiplier;
-		int num2 = UnityEngine.Mathf.FloorToInt((float)score / pointsToLevel);
-		for (int i = num; i < num2; i++)
+		int levelAfter = Mathf.FloorToInt(score / pointsToLevel);
+		for (int i = levelBefore; i < levelAfter; i++)
 		{
 			ExtraRound();
 		}
@@ -717,10 +699,10 @@ public class BallManager : MonoBehaviour
 
 	public virtual void AddToScoreWithoutMultiplier(int points)
 	{
-		int num = UnityEngine.Mathf.FloorToInt((float)score / pointsToLevel);
+		int levelBefore = Mathf.FloorToInt(score / pointsToLevel);
 		score += points;
-		int num2 = UnityEngine.Mathf.FloorToInt((float)score / pointsToLevel);
-		for (int i = num; i < num2; i++)
+		int levelAfter = Mathf.FloorToInt(score / pointsToLevel);
+		for (int i = levelBefore; i < levelAfter; i++)
 		{
 			ExtraRound();
 		}
@@ -749,20 +731,20 @@ public class BallManager : MonoBehaviour
 
 	public virtual void EndRound()
 	{
-		bool flag = false;
+		bool pinHitted = false;
 		// KillPin clears the tag before calling Destroy. Destroy only takes effect at the end of
 		// the frame, so without the cleared tag FindWithTag would keep returning the same object
 		// and this loop would never end.
-		for (UnityEngine.GameObject gameObject = UnityEngine.GameObject.FindWithTag("RemoveAtTheRoundEnd"); gameObject != null; gameObject = UnityEngine.GameObject.FindWithTag("RemoveAtTheRoundEnd"))
+		for (GameObject pin = GameObject.FindWithTag("RemoveAtTheRoundEnd"); pin != null; pin = GameObject.FindWithTag("RemoveAtTheRoundEnd"))
 		{
 			// Records whether anything was removed. PosEndRound only uses up a round when this is
 			// true.
-			flag = true;
-			KillPin(gameObject);
+			pinHitted = true;
+			KillPin(pin);
 		}
 		// The coroutine holds the round-end bookkeeping until ReleasePosEndRound is called. The
 		// Pre* messages below are sent in the meantime.
-		StartCoroutine(PosEndRound(flag));
+		StartCoroutine(PosEndRound(pinHitted));
 		if (levelFinished)
 		{
 			myFxManager.SendMessage("OnPreEndGameWin", SendMessageOptions.DontRequireReceiver);
@@ -867,9 +849,8 @@ public class BallManager : MonoBehaviour
 
 	public virtual void LevelFinish()
 	{
-		// Index 2 counts gold pins. The board counts as cleared only when every one of them was
-		// hit.
-		if (Globals.selectedBoardHittedPins[2] == Globals.selectedBoardMaxPins[2])
+		// The board counts as cleared only when every target pin was hit.
+		if (Globals.selectedBoardHittedPins[(int)tPinType.Target] == Globals.selectedBoardMaxPins[(int)tPinType.Target])
 		{
 			bool achievmentExpert = numRounds == maxRounds;
 			AchievementsManager.ProcessAchievementsEndBoard(achievmentExpert);
@@ -889,15 +870,14 @@ public class BallManager : MonoBehaviour
 	public virtual void LevelDone()
 	{
 		levelFinished = true;
-		UnityEngine.TextMesh textMesh = null;
-		textMesh = (UnityEngine.TextMesh)((UnityEngine.Component)bottomPrizes.Find("Text_03A")).GetComponent(typeof(UnityEngine.TextMesh)) as UnityEngine.TextMesh;
-		((UnityEngine.Component)textMesh).gameObject.active = false;
-		textMesh = (UnityEngine.TextMesh)((UnityEngine.Component)bottomPrizes.Find("Text_03B")).GetComponent(typeof(UnityEngine.TextMesh)) as UnityEngine.TextMesh;
-		((UnityEngine.Component)textMesh).gameObject.active = false;
-		textMesh = (UnityEngine.TextMesh)((UnityEngine.Component)bottomPrizes.Find("TextPot_03")).GetComponent(typeof(UnityEngine.TextMesh)) as UnityEngine.TextMesh;
-		((UnityEngine.Component)textMesh).gameObject.active = true;
-		textMesh = (UnityEngine.TextMesh)((UnityEngine.Component)bottomPrizes.Find("Text_03")).GetComponent(typeof(UnityEngine.TextMesh)) as UnityEngine.TextMesh;
-		((UnityEngine.Component)textMesh).gameObject.active = true;
+		TextMesh textMesh = (TextMesh)bottomPrizes.Find("Text_03A").GetComponent(typeof(TextMesh));
+		textMesh.gameObject.active = false;
+		textMesh = (TextMesh)bottomPrizes.Find("Text_03B").GetComponent(typeof(TextMesh));
+		textMesh.gameObject.active = false;
+		textMesh = (TextMesh)bottomPrizes.Find("TextPot_03").GetComponent(typeof(TextMesh));
+		textMesh.gameObject.active = true;
+		textMesh = (TextMesh)bottomPrizes.Find("Text_03").GetComponent(typeof(TextMesh));
+		textMesh.gameObject.active = true;
 	}
 
 	public virtual void UpdateGUI()
@@ -907,35 +887,35 @@ public class BallManager : MonoBehaviour
 			if (textRounds != null)
 			{
 				// Shows the current round number and the rounds left, including extra ones.
-				textRounds.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((10 - numRounds + 1).ToString(), " / "), (numRounds + numRoundsExtra).ToString());
+				textRounds.text = (10 - numRounds + 1).ToString() + " / " + (numRounds + numRoundsExtra).ToString();
 			}
 			if (textLevel != null)
 			{
-				textLevel.text = UnityEngine.Mathf.FloorToInt((float)score / pointsToLevel).ToString();
+				textLevel.text = Mathf.FloorToInt(score / pointsToLevel).ToString();
 			}
 			if (gaugeLevel != null)
 			{
 				// The fraction of progress towards the next level. Example: a score of 25000 with
 				// a pointsToLevel of 10000 gives 0.5.
-				float num = (float)(score % pointsToLevel / pointsToLevel);
-				UnityEngine.Vector3 localScale = gaugeLevel.transform.localScale;
-				localScale.x = num;
+				float progress = score % pointsToLevel / pointsToLevel;
+				Vector3 localScale = gaugeLevel.transform.localScale;
+				localScale.x = progress;
 				gaugeLevel.transform.localScale = localScale;
 			}
 		}
-		UnityEngine.TextMesh textMesh = (UnityEngine.TextMesh)textPoints.GetComponent(typeof(UnityEngine.TextMesh));
+		TextMesh textMesh = (TextMesh)textPoints.GetComponent(typeof(TextMesh));
 		textMesh.text = score.ToString();
-		if (!(typeof(Globals) == null) && !(Globals.selectedBoardMaxPins == null))
+		if (Globals.selectedBoardMaxPins != null)
 		{
-			textMesh = (UnityEngine.TextMesh)textGoldLeft.GetComponent(typeof(UnityEngine.TextMesh));
-			textMesh.text = RuntimeServices.op_Addition(string.Empty, Globals.selectedBoardMaxPins[2] - Globals.selectedBoardHittedPins[2]);
+			textMesh = (TextMesh)textGoldLeft.GetComponent(typeof(TextMesh));
+			textMesh.text = (Globals.selectedBoardMaxPins[(int)tPinType.Target] - Globals.selectedBoardHittedPins[(int)tPinType.Target]).ToString();
 		}
 	}
 
 	public virtual void OFF_OnGUI()
 	{
-		UnityEngine.GUI.skin = customSkin;
-		UnityEngine.GUI.Box(rectBallsCount, RuntimeServices.op_Addition("Rounds\n", numRounds + numRoundsExtra));
-		UnityEngine.GUI.Box(rectLevelCount, RuntimeServices.op_Addition("Level\n", UnityEngine.Mathf.FloorToInt((float)score / pointsToLevel)));
+		GUI.skin = customSkin;
+		GUI.Box(rectBallsCount, "Rounds\n" + (numRounds + numRoundsExtra));
+		GUI.Box(rectLevelCount, "Level\n" + Mathf.FloorToInt(score / pointsToLevel));
 	}
 }
