@@ -24,7 +24,7 @@ public class AchievementsManager : MonoBehaviour {
 		bool allSmileysCompleted = true;
 		
 		//Verify the pins state
-		for (int i = 1; i <= 5; i++) {
+		for (int i = (int)tPinType.Common; i <= (int)tPinType.Bonus; i++) {
 			if (Globals.selectedBoardMaxPins[i] != Globals.selectedBoardHittedPins[i])
 				allSmileysCompleted = false;	//Don't allow achievements
 		}

@@ -62,15 +62,15 @@ public class FlagPinAtCollision : MonoBehaviour {
           if (objPin.pinType == tPinType.Common) {
             // Hit counters are indexed by the numeric pin type, matching how FlagNewPins stores
             // the maxima.
-            Globals.selectedBoardHittedPins[1]++;
-            scoreValue += Globals.scoreValue[1];
+            Globals.selectedBoardHittedPins[(int)tPinType.Common]++;
+            scoreValue += Globals.scoreValue[(int)tPinType.Common];
           }
           // Acertou pino alvo
           else if (objPin.pinType == tPinType.Target) {
-            Globals.selectedBoardHittedPins[2]++;
-            scoreValue += Globals.scoreValue[2];
+            Globals.selectedBoardHittedPins[(int)tPinType.Target]++;
+            scoreValue += Globals.scoreValue[(int)tPinType.Target];
             // Se pinosAcertados for igual ao maximo de pinos alvo
-            if (Globals.selectedBoardHittedPins[2] == Globals.selectedBoardMaxPins[2]) {
+            if (Globals.selectedBoardHittedPins[(int)tPinType.Target] == Globals.selectedBoardMaxPins[(int)tPinType.Target]) {
               // Adiciona o score total da rodada ao score total da vigem
               objBallManager.AddToPot(scoreValue);
               // finaliza o nivel
@@ -82,19 +82,19 @@ public class FlagPinAtCollision : MonoBehaviour {
           }
           // Passou no multiplicador
           else if (objPin.pinType == tPinType.Multiplier) {
-            Globals.selectedBoardHittedPins[3]++;
-            scoreValue += Globals.scoreValue[3];
+            Globals.selectedBoardHittedPins[(int)tPinType.Multiplier]++;
+            scoreValue += Globals.scoreValue[(int)tPinType.Multiplier];
             // Each multiplier pin doubles the round multiplier.
             objBallManager.AddToRoundMultiplierMult(2);
           }
           else if (objPin.pinType == tPinType.Special) {
-            Globals.selectedBoardHittedPins[4]++;
-            scoreValue += Globals.scoreValue[4];
+            Globals.selectedBoardHittedPins[(int)tPinType.Special]++;
+            scoreValue += Globals.scoreValue[(int)tPinType.Special];
             objBallManager.CollectPowerUp();
           }
           else if (objPin.pinType == tPinType.Bonus) {
-            Globals.selectedBoardHittedPins[5]++;
-            scoreValue += Globals.scoreValue[5];
+            Globals.selectedBoardHittedPins[(int)tPinType.Bonus]++;
+            scoreValue += Globals.scoreValue[(int)tPinType.Bonus];
           }
 
           // Adiciona o valor do pino acertado ao pote

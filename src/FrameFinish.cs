@@ -140,9 +140,8 @@ public class FrameFinish : MonoBehaviour {
 		btn = transform.Find("Labels/lblTitlePause");
 		btn.gameObject.active = false;
 		
-		// Index 2 holds the target counts; the best result is saved and the next board unlocked
-		// only when every target was hit.
-		if(Globals.selectedBoardHittedPins[2] == Globals.selectedBoardMaxPins[2]) {
+		// The best result is saved and the next board unlocked only when every target was hit.
+		if(Globals.selectedBoardHittedPins[(int)tPinType.Target] == Globals.selectedBoardMaxPins[(int)tPinType.Target]) {
 			Transform lbl = transform.Find("Labels/lblTotalNewRecord");
 			
 			// Compared before SetCurrentBoardStats overwrites the stored best score.
@@ -164,8 +163,7 @@ public class FrameFinish : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Activates every child and fills the tallies as "hit/max", such as 7/10; the pin type indices
-	/// are 2 target, 3 multiplier, 5 bonus, 4 special, 1 common.
+	/// Activates every child and fills the tallies per pin type as "hit/max", such as 7/10.
 	/// </summary>
 	public void MakeScreen(int score, int stars) {
 		TextMesh txtMeshScore;
@@ -174,19 +172,19 @@ public class FrameFinish : MonoBehaviour {
 			
 			if(obj.gameObject.name == "txtTarget") {
 				txtMeshScore = (TextMesh)obj.gameObject.GetComponent(typeof(TextMesh));
-				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[2] + "/" + Globals.selectedBoardMaxPins[2];
+				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Target] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Target];
 			} else if(obj.gameObject.name == "txtMult") {
 				txtMeshScore = (TextMesh)obj.gameObject.GetComponent(typeof(TextMesh));
-				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[3] + "/" + Globals.selectedBoardMaxPins[3];
+				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Multiplier] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Multiplier];
 			} else if(obj.gameObject.name == "txtBonus") {
 				txtMeshScore = (TextMesh)obj.gameObject.GetComponent(typeof(TextMesh));
-				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[5] + "/" + Globals.selectedBoardMaxPins[5];
+				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Bonus] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Bonus];
 			} else if(obj.gameObject.name == "txtSpecial") {
 				txtMeshScore = (TextMesh)obj.gameObject.GetComponent(typeof(TextMesh));
-				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[4] + "/" + Globals.selectedBoardMaxPins[4];
+				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Special] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Special];
 			} else if(obj.gameObject.name == "txtCommon") {
 				txtMeshScore = (TextMesh)obj.gameObject.GetComponent(typeof(TextMesh));
-				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[1] + "/" + Globals.selectedBoardMaxPins[1];
+				txtMeshScore.text = String.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Common] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Common];
 			} else if(obj.gameObject.name == "txtRemainBalls") {
 				txtMeshScore = (TextMesh)obj.gameObject.GetComponent(typeof(TextMesh));
 				txtMeshScore.text = String.Empty + objBallManager.GetRemainBallsScore();

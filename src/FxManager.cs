@@ -285,13 +285,12 @@ public class FxManager : MonoBehaviour {
 		switch (objPin.pinType) {
 		case tPinType.Common:
 			showValue = true;
-			// The scoreValue indices differ by pin type: 1 for Common, 2 for Target, 5 for Bonus.
-			// Each is scaled by the round multiplier.
-			valueShown = (Globals.scoreValue[1] * myBallManager.GetRoundMultiplier()).ToString();
+			// Each value is scaled by the round multiplier.
+			valueShown = (Globals.scoreValue[(int)tPinType.Common] * myBallManager.GetRoundMultiplier()).ToString();
 			break;
 		case tPinType.Target:
 			showValue = true;
-			valueShown = (Globals.scoreValue[2] * myBallManager.GetRoundMultiplier()).ToString();
+			valueShown = (Globals.scoreValue[(int)tPinType.Target] * myBallManager.GetRoundMultiplier()).ToString();
 			break;
 		case tPinType.Multiplier:
 			showText = true;
@@ -303,7 +302,7 @@ public class FxManager : MonoBehaviour {
 			break;
 		case tPinType.Bonus:
 			showValue = true;
-			valueShown = (Globals.scoreValue[5] * myBallManager.GetRoundMultiplier()).ToString();
+			valueShown = (Globals.scoreValue[(int)tPinType.Bonus] * myBallManager.GetRoundMultiplier()).ToString();
 			break;
 		}
 		

@@ -23,15 +23,14 @@ public class TutorialDoWaitForPowerUp : MonoBehaviour {
 		
 		waitingPowerUpFinish = true;
 		// Three nested stages: a power-up must become active, then its counter must drop to zero
-		// with pin group 4 fully hit, then any balls left must be launched.
+		// with every special pin hit, then any balls left must be launched.
 		while (waitingPowerUpFinish) {
 			yield return null;
 			if (objBallManager.GetPowerUpCounter() > 0) {
 				while (waitingPowerUpFinish) {
 					yield return null;
-					// Index 4 of the pin arrays is compared here; if the power-up ends before that
-					// group is complete, this stage keeps waiting.
-					if (objBallManager.GetPowerUpCounter() == 0 && Globals.selectedBoardHittedPins[4] == Globals.selectedBoardMaxPins[4]) {
+					// If the power-up ends before every special pin is hit, this stage keeps waiting.
+					if (objBallManager.GetPowerUpCounter() == 0 && Globals.selectedBoardHittedPins[(int)tPinType.Special] == Globals.selectedBoardMaxPins[(int)tPinType.Special]) {
 						if (objBallManager.HaveBallsToLaunch()) {
 							while (waitingPowerUpFinish) {
 								yield return null;
