@@ -20,9 +20,7 @@ public class ButtonBoard : MonoBehaviour {
 	/// need a call afterwards.
 	/// </summary>
 	public void SyncComponents() {
-		TextMesh txtNumBoard = null;
-		
-		txtNumBoard = (TextMesh)transform.Find("cmdSelect/txtNumBoard").GetComponent(typeof(TextMesh));
+		TextMesh txtNumBoard = (TextMesh)transform.Find("cmdSelect/txtNumBoard").GetComponent(typeof(TextMesh));
 		// The number shown is one-based and zero-padded: boardNum 4 shows "05".
 		txtNumBoard.text = (boardNum+1).ToString("00");
 		

@@ -88,9 +88,8 @@ public class CannonScript : MonoBehaviour {
   /// front of it blocks input.
   /// </summary>
   public bool HasHitCannonArea() {
-    Ray ray = new Ray();
-    RaycastHit hit = new RaycastHit();
-    ray = cameraInterface.ScreenPointToRay(Input.mousePosition);
+    Ray ray = cameraInterface.ScreenPointToRay(Input.mousePosition);
+    RaycastHit hit;
     return (Physics.Raycast(ray, out hit) && hit.collider == colliderArea);
   }
 
@@ -173,11 +172,8 @@ public class CannonScript : MonoBehaviour {
     float time = 0.3f;
     float timeHide = 0.8f;
 
-    GameObject perfectPreviewButton = null;
-    GameObject kineticBallButton = null;
-
-    perfectPreviewButton = framePowerUps.Find("cmdPwrUp01").gameObject;
-    kineticBallButton = framePowerUps.Find("cmdPwrUp02").gameObject;
+    GameObject perfectPreviewButton = framePowerUps.Find("cmdPwrUp01").gameObject;
+    GameObject kineticBallButton = framePowerUps.Find("cmdPwrUp02").gameObject;
 
     float parentX = framePowerUps.parent.position.x;
 
@@ -311,8 +307,7 @@ public class CannonScript : MonoBehaviour {
       if(kineticBall) objBall = objBallManager.NewBall(gameObject, 2);
       else objBall = objBallManager.NewBall(gameObject, 2);
 
-      GameObject[] objPreviewBalls = null;
-      objPreviewBalls = GameObject.FindGameObjectsWithTag("BallPreview");
+      GameObject[] objPreviewBalls = GameObject.FindGameObjectsWithTag("BallPreview");
 
       // Preview balls are found by tag and removed so none stay after the real ball is fired.
       foreach(GameObject objPreviewBall in objPreviewBalls)
@@ -359,10 +354,9 @@ public class CannonScript : MonoBehaviour {
       lookAt = mainCamera.ScreenToWorldPoint(Input.mousePosition);
       // Only the x of the mouse world point is used; the cannon slides along one axis.
       lookAt.z = 0;
-      float valorX = lookAt.x;
-      Vector3 temp = gameObject.transform.localPosition;
-      temp.x = valorX;
-      gameObject.transform.localPosition = temp;
+      Vector3 position = gameObject.transform.localPosition;
+      position.x = lookAt.x;
+      gameObject.transform.localPosition = position;
 
     }
 
@@ -397,10 +391,9 @@ public class CannonScript : MonoBehaviour {
     if (Input.GetButton("Fire1") && canThrow) {
       lookAt = mainCamera.ScreenToWorldPoint(Input.mousePosition);
       lookAt.z = 0;
-      float valorX = lookAt.x;
-      Vector3 temp = gameObject.transform.localPosition;
-      temp.x = valorX;
-      gameObject.transform.localPosition = temp;
+      Vector3 position = gameObject.transform.localPosition;
+      position.x = lookAt.x;
+      gameObject.transform.localPosition = position;
 
     }
 

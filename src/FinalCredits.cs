@@ -33,7 +33,7 @@ public class FinalCredits : MonoBehaviour
 
 	public virtual IEnumerator CustomUpdate(){
 		// Restarts ShowCredits each time it finishes, so the end-game sequence loops indefinitely.
-		while(1==1)
+		while(true)
 		{
 			yield return null;
 			
@@ -57,16 +57,12 @@ public class FinalCredits : MonoBehaviour
 		// Parks every page at x=100, then brings the chosen one to x=0.
 		for(i=0;i<credits.Length;i++)
 		{
-			Vector3 v3p;
-			
-			v3p = credits[i].transform.position;
+			Vector3 v3p = credits[i].transform.position;
 			v3p.x = 100f;
 			credits[i].transform.position = v3p;
 		}
 		
-		Vector3 v3pos;
-		
-		v3pos = credits[currentCredit].transform.position;
+		Vector3 v3pos = credits[currentCredit].transform.position;
 		v3pos.x = 0;
 		credits[currentCredit].transform.position = v3pos;
 		

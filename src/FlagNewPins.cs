@@ -47,9 +47,7 @@ public class FlagNewPins : MonoBehaviour {
 
   // Habilita o pino de acordo com o parametro da função
   public void FlagPins(int maxPins, tPinType pinType) {
-    GameObject[] pinArray = null;
-    
-    pinArray = GameObject.FindGameObjectsWithTag("PinUndefined");
+    GameObject[] pinArray = GameObject.FindGameObjectsWithTag("PinUndefined");
 
     int i = 0;
     GameObject pin = null;

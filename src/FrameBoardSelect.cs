@@ -37,26 +37,26 @@ public class FrameBoardSelect : MonoBehaviour
 				// y=2 gives 16. Stops at the first index past the level's boards.
 				if((x + y*currentCols + boardStart) >= Globals.levelsInfo[Globals.GetSelectedLevel()].boards.Length) return;
 				
-				ButtonBoard go = Instantiate(buttonBoard) as ButtonBoard;
+				ButtonBoard boardButton = Instantiate(buttonBoard) as ButtonBoard;
 
-				go.transform.parent = this.transform;
-				go.transform.localEulerAngles = Vector3.zero;
+				boardButton.transform.parent = this.transform;
+				boardButton.transform.localEulerAngles = Vector3.zero;
 				// With width 12 and 3 cols, x is -6, 0, 6. Rows step down 5.25, starting at -5.25.
-				go.transform.localPosition = new Vector3((width/(currentCols-1)) * x - width/2f, -y*(5.25f) -5.25f, 0);
+				boardButton.transform.localPosition = new Vector3((width/(currentCols-1)) * x - width/2f, -y*(5.25f) -5.25f, 0);
 				
-				go.SetBoardNum(x + y * currentCols + boardStart);
+				boardButton.SetBoardNum(x + y * currentCols + boardStart);
 				
 				// Only unlocked boards show a score and can be loaded. The tutorial mark is set
 				// either way.
 				if(Globals.levelsInfo[Globals.GetSelectedLevel()].boards[x + y * currentCols + boardStart].boardUnlocked)
 				{
-					go.SetLocked(false);
-					go.SetScore(Globals.levelsInfo[Globals.GetSelectedLevel()].boards[x + y*currentCols + boardStart].bestScore);
-					go.SetDoLoad(true);
+					boardButton.SetLocked(false);
+					boardButton.SetScore(Globals.levelsInfo[Globals.GetSelectedLevel()].boards[x + y*currentCols + boardStart].bestScore);
+					boardButton.SetDoLoad(true);
 				}
-				else go.SetLocked(true);
+				else boardButton.SetLocked(true);
 				
-				go.SetTutorial(Globals.levelsInfo[Globals.GetSelectedLevel()].boards[x + y*currentCols + boardStart].isTutorial);
+				boardButton.SetTutorial(Globals.levelsInfo[Globals.GetSelectedLevel()].boards[x + y*currentCols + boardStart].isTutorial);
 			}
 		}
 	}

@@ -35,11 +35,9 @@ public class FrameFinish : MonoBehaviour {
 	}
 	
 	public void Update () {
-		bool backState = true;
-		
 		if(Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu)) {
 			backPressed = true;
-		} else if (backPressed == backState) {
+		} else if (backPressed) {
 			if(!waitingForClose) {
 				backPressed = false;
 				if(!objBallManager.IsBoardFinished()) Close();
@@ -66,8 +64,7 @@ public class FrameFinish : MonoBehaviour {
 	}
 	
 	public void Close () {
-		bool closeState = true;
-		if(waitingForClose == closeState) return;
+		if(waitingForClose) return;
 		
 		// Set before anything else so a second back press or close request during the
 		// quarter-second delay returns early instead of starting another coroutine.
@@ -132,8 +129,7 @@ public class FrameFinish : MonoBehaviour {
 		
 		MakeScreen(score, stars);
 		
-		Transform btn = null;
-		btn = transform.Find("cmdBackToGame");
+		Transform btn = transform.Find("cmdBackToGame");
 		btn.gameObject.active = false;
 		btn = transform.Find("cmdClose");
 		btn.gameObject.active = false;
@@ -145,7 +141,7 @@ public class FrameFinish : MonoBehaviour {
 			Transform lbl = transform.Find("Labels/lblTotalNewRecord");
 			
 			// Compared before SetCurrentBoardStats overwrites the stored best score.
-			lbl.gameObject.active = (score > Globals.GetCurrentBoardBestScore()) ? true : false;
+			lbl.gameObject.active = score > Globals.GetCurrentBoardBestScore();
 			
 			Globals.SetCurrentBoardStats(score, ballsUsed, stars);
 			Globals.SaveCurrentBoardStats();
@@ -154,9 +150,9 @@ public class FrameFinish : MonoBehaviour {
 			btn = transform.Find("cmdAdvance");
 			btn.gameObject.active = true;
 		} else {
-			Transform lbl2 = transform.Find("Labels/lblTotalNewRecord");
+			Transform lbl = transform.Find("Labels/lblTotalNewRecord");
 			
-			lbl2.gameObject.active = false;
+			lbl.gameObject.active = false;
 			btn = transform.Find("cmdAdvance");
 			btn.gameObject.active = false;
 		}

@@ -63,8 +63,7 @@ public class FxManager : MonoBehaviour {
 	/// </summary>
 	public virtual void OnPreEndRound () {
 		if (myBallManager.IsActivatedPoolPoints()) {
-			GameObject objBallMsg = null;
-			objBallMsg = (GameObject)Instantiate(textMsgBallsRemaining, infoHudCenter.position, Quaternion.identity);
+			GameObject objBallMsg = (GameObject)Instantiate(textMsgBallsRemaining, infoHudCenter.position, Quaternion.identity);
 			TextMesh txtBallsTotal = (TextMesh)objBallMsg.transform.Find("txtBallsTotal").GetComponent(typeof(TextMesh));
 			txtBallsTotal.text = myBallManager.TotalRounds().ToString();
 			Destroy(objBallMsg, 1.5f);
@@ -153,18 +152,17 @@ public class FxManager : MonoBehaviour {
 		// Ten units along negative z and two up from the pot cue.
 		Vector3 newPos =  wallCenter + Vector3.forward * (-10) + Vector3.up * 2;
 		
-		GameObject tmp = null;
-		tmp = (GameObject)Instantiate(fxTextBig, newPos, Quaternion.identity);
-		tmp.transform.parent = transform;
-		if(tmp!=null) {
-			(tmp.GetComponent("TextMesh") as TextMesh).text = score.ToString();
-			tmp.renderer.material.SetColor("_Color", new Color(0.2f, 0.65f, 0.1f));
+		GameObject potText = (GameObject)Instantiate(fxTextBig, newPos, Quaternion.identity);
+		potText.transform.parent = transform;
+		if(potText!=null) {
+			(potText.GetComponent("TextMesh") as TextMesh).text = score.ToString();
+			potText.renderer.material.SetColor("_Color", new Color(0.2f, 0.65f, 0.1f));
 			
-			iTween.MoveBy(tmp, iTween.Hash("y",1.0f,"easeType","easeOutExpo","loopType","none","delay",0.0f,"time",1.0f));
-			iTween.ScaleTo(tmp, iTween.Hash("scale", new Vector3(3.0f, 3.0f, 0.0f), "time", 0.2f));
+			iTween.MoveBy(potText, iTween.Hash("y",1.0f,"easeType","easeOutExpo","loopType","none","delay",0.0f,"time",1.0f));
+			iTween.ScaleTo(potText, iTween.Hash("scale", new Vector3(3.0f, 3.0f, 0.0f), "time", 0.2f));
 			// The fade runs from 0.5 s to 1.0 s, ending just as the object is destroyed.
-			iTween.FadeTo(tmp, iTween.Hash("alpha", 0f, "time", 0.5f, "delay", 0.5f));
-			Destroy(tmp, 1.0f);
+			iTween.FadeTo(potText, iTween.Hash("alpha", 0f, "time", 0.5f, "delay", 0.5f));
+			Destroy(potText, 1.0f);
 		}
 		PlayPotSound((tPotType)objList[0]);
 	}
@@ -340,21 +338,17 @@ public class FxManager : MonoBehaviour {
 	}
 
 	public virtual void FxShowMessage (string messageText, Color messageColor, float messageTime, float fadeTime) {
-		GameObject objText2 = null;
-		Vector3 newPos;
-
-		newPos = infoHudCenter.position;
-		objText2 = (GameObject)Instantiate(fxTextBig, newPos, Quaternion.identity);
-		objText2.transform.parent = transform;
-		if(objText2!=null) {
-			(objText2.GetComponent("TextMesh") as TextMesh).text = messageText;
-			objText2.renderer.material.SetColor("_Color", messageColor);
+		GameObject objText = (GameObject)Instantiate(fxTextBig, infoHudCenter.position, Quaternion.identity);
+		objText.transform.parent = transform;
+		if(objText!=null) {
+			(objText.GetComponent("TextMesh") as TextMesh).text = messageText;
+			objText.renderer.material.SetColor("_Color", messageColor);
 			
-			iTween.ScaleTo(objText2, iTween.Hash("scale", new Vector3(3.0f, 3.0f, 0.0f), "time", 0.2f));
+			iTween.ScaleTo(objText, iTween.Hash("scale", new Vector3(3.0f, 3.0f, 0.0f), "time", 0.2f));
 			// The fade starts at once and is not tied to messageTime. If fadeTime is longer, the
 			// text is destroyed before it fully fades.
-			iTween.FadeTo(objText2, iTween.Hash("alpha", 0f, "time", fadeTime));
-			Destroy(objText2, messageTime);
+			iTween.FadeTo(objText, iTween.Hash("alpha", 0f, "time", fadeTime));
+			Destroy(objText, messageTime);
 		}
 	}
 	

@@ -452,11 +452,10 @@ public class Globals : MonoBehaviour
 	
 	public static string GetSelectedLevelName()
 	{
-    // selectedLevel must be 0..25; e.g. level 1, board 2 gives "board_B03".
-    char[] alphabet = new char[] {'A','B','C','D','E','F','G','H','I','J','K','L','M','N','O','P','Q','R','S','T','U','V','W','X','Y','Z'};
-		string str = ((System.Int32)(selectedBoard + 1)).ToString("00");
+		// selectedLevel must be 0..25; e.g. level 1, board 2 gives "board_B03".
+		char[] alphabet = new char[] {'A','B','C','D','E','F','G','H','I','J','K','L','M','N','O','P','Q','R','S','T','U','V','W','X','Y','Z'};
 		
-		return "board_" + alphabet[selectedLevel] + str;
+		return "board_" + alphabet[selectedLevel] + (selectedBoard + 1).ToString("00");
 	}
 	
 	public static int GetSelectedLevel()

@@ -10,7 +10,7 @@ public class KillBall : MonoBehaviour
 	public virtual void OnDeath()
 	{
 		// Broadcast my death - DeBall is managed by swarm balls as well!
-		BallManager ball_manager = (BallManager)GameObject.Find("GameManager").GetComponent("BallManager");
-		ball_manager.KillBall(gameObject);	// If it's the 'master ball' it calls DeBall
+		BallManager ballManager = (BallManager)GameObject.Find("GameManager").GetComponent("BallManager");
+		ballManager.KillBall(gameObject);	// If it's the 'master ball' it calls DeBall
 	}
 }

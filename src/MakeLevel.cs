@@ -21,7 +21,7 @@ public class MakeLevel : MonoBehaviour
 		LoadScene(Globals.GetSelectedLevelName());
 		
 		// Hold info on title text
-		TextMesh text = (TextMesh)((TextMesh)GameObject.Find("BoardTextHeader").GetComponent(typeof(TextMesh)));
+		TextMesh text = (TextMesh)GameObject.Find("BoardTextHeader").GetComponent(typeof(TextMesh));
 		
 		// Update the falling arrow text
 		if (Globals.levelsInfo != null && Globals.levelsInfo[Globals.GetSelectedLevel()].boards[Globals.GetSelectedBoard()].isTutorial)

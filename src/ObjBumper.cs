@@ -33,7 +33,7 @@ public class ObjBumper : MonoBehaviour
 			if (lerp >= 0)
 				bumperCover.renderer.material.Lerp(matDefault, matBlink, (float)lerp);
 			else
-				bumperCover.renderer.material.Lerp(matDefault, matBlink, (float)0);
+				bumperCover.renderer.material.Lerp(matDefault, matBlink, 0f);
 		}
 		// Blink finished; end of process
 		else

@@ -58,8 +58,6 @@ public class ObjPin : MonoBehaviour
 	
 	public virtual void updateType()
 	{
-		bool test = true;
-		
 		// Pins with a "face/PlaneBack" child take their look from Globals.pinMat by type; others
 		// switch between child face objects.
 		Transform faceTransform = transform.Find("face/PlaneBack");
@@ -82,7 +80,7 @@ public class ObjPin : MonoBehaviour
 				face.gameObject.SetActiveRecursively(false);
 			}
 			
-			if(hit == test || hitPreview)
+			if(hit || hitPreview)
 				currentFace = faces[(int)pinType + faces.Length/2];
 			else
 				currentFace = faces[(int)pinType];

@@ -62,18 +62,16 @@ public class PageNavigation : MonoBehaviour {
 			else {
 				// When pages stay active, hidden ones are moved to x = 200 and the current page to
 				// x = 0.
-				float posVal = 200;
 				Vector3 objPos = pages[i].transform.position;
-				objPos.x = posVal;
+				objPos.x = 200;
 				pages[i].transform.position = objPos;
 			}
 		}
 		if(disableEnablePages) pages[currentPage].SetActiveRecursively(true);
 		else {
-			float posVal2 = 0;
-			Vector3 objPos2 = pages[currentPage].transform.position;
-			objPos2.x = posVal2;
-			pages[currentPage].transform.position = objPos2;
+			Vector3 objPos = pages[currentPage].transform.position;
+			objPos.x = 0;
+			pages[currentPage].transform.position = objPos;
 		}
 		if(autoAdvanceTime > 0) {
 			// Restarts the timer so a manual page change delays the next automatic one.

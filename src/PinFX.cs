@@ -19,7 +19,7 @@ public class PinFX : MonoBehaviour
 		if(GameObject.Find("FxManager"))
 			myFxManager = (FxManager) GameObject.Find("FxManager").GetComponent("FxManager");
 		
-		myObjPin = (ObjPin) transform.gameObject.transform.GetComponent("ObjPin");
+		myObjPin = (ObjPin) transform.GetComponent("ObjPin");
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ public class PinsAnimRotate : MonoBehaviour
 	public virtual void Awake ()
 	{
 		parentTrans = transform;
-		if(typeof(Camera) != null && Camera.main != null)
+		if(Camera.main != null)
 			cameraTrans = Camera.main.transform;
 		else
 			cameraTrans = transform;

@@ -10,7 +10,7 @@ public class SetupBoardSelect : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () {
 		//Temporal hack
-		if (!(bool)GameObject.Find("Globals"))
+		if (!GameObject.Find("Globals"))
 			return;
 			
 		// Without a prefab there is nothing to lay out, so the menu stays empty.
@@ -18,15 +18,15 @@ public class SetupBoardSelect : MonoBehaviour {
 			return;
 		
 		Transform frameBoardsScroll = transform.Find("FrameScroll");
-		GameObject tmpNew;
+		GameObject newFrame;
 		FrameLevel objFrameLevel;
 		for (int i = 0; i < Globals.levelsInfo.Length; i++) {
 			// Frames fill column by column: with frameRows 4, index 5 lands in column 1, row 1, so
 			// x is 23.8 and y is -7 from the scroll origin.
-			tmpNew = Instantiate(frameBoardSelect, frameBoardsScroll.transform.position + new Vector3(frameWidthStep * Mathf.Floor(i / frameRows), -frameHeightStep * (i % frameRows), 0), Quaternion.identity) as GameObject;
-			objFrameLevel = tmpNew.GetComponent<FrameLevel>();
+			newFrame = Instantiate(frameBoardSelect, frameBoardsScroll.transform.position + new Vector3(frameWidthStep * Mathf.Floor(i / frameRows), -frameHeightStep * (i % frameRows), 0), Quaternion.identity) as GameObject;
+			objFrameLevel = newFrame.GetComponent<FrameLevel>();
 
-			tmpNew.transform.parent = frameBoardsScroll.transform;
+			newFrame.transform.parent = frameBoardsScroll.transform;
 			objFrameLevel.SetLevelNumber(i + 1);
 			objFrameLevel.maxBoards = Globals.levelsInfo[i].boards.Length;
 			objFrameLevel.locked = !Globals.levelsInfo[i].levelUnlocked;

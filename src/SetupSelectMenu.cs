@@ -10,22 +10,22 @@ public class SetupSelectMenu : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () {
 		//Temporal hack
-		if (!(bool)GameObject.Find("Globals"))
+		if (!GameObject.Find("Globals"))
 			return;
 			
 		if (framePrefab == null)
 			return;
 		
 		Transform frameBoardsScroll = transform.Find("FrameScroll");
-		GameObject tmpNew;
+		GameObject newFrame;
 		FrameLevel objFrameLevel;
 		for (int i = 0; i < Globals.levelsInfo.Length; i++) {
 			// Same column-major grid: i / frameRows picks the column, i % frameRows the row going
 			// downward, so index 4 starts column 1 at the top.
-			tmpNew = Instantiate(framePrefab, frameBoardsScroll.transform.position + new Vector3(frameWidthStep * Mathf.Floor(i / frameRows), -frameHeightStep * (i % frameRows), 0), Quaternion.identity) as GameObject;
-			objFrameLevel = tmpNew.GetComponent<FrameLevel>();
+			newFrame = Instantiate(framePrefab, frameBoardsScroll.transform.position + new Vector3(frameWidthStep * Mathf.Floor(i / frameRows), -frameHeightStep * (i % frameRows), 0), Quaternion.identity) as GameObject;
+			objFrameLevel = newFrame.GetComponent<FrameLevel>();
 
-			tmpNew.transform.parent = frameBoardsScroll.transform;
+			newFrame.transform.parent = frameBoardsScroll.transform;
 			objFrameLevel.SetLevelNumber(i + 1);
 			objFrameLevel.maxBoards = Globals.levelsInfo[i].boards.Length;
 			objFrameLevel.locked = !Globals.levelsInfo[i].levelUnlocked;

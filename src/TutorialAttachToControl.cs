@@ -13,14 +13,13 @@ public class TutorialAttachToControl : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator CustomUpdate() {
-		bool tmpEnabledState = true;
 		GameObject gameObj;
 		
 		// Polls once per frame until the named object exists, since it may be created after this
 		// component starts.
 		while (true) {
 			// An empty name or a disabled component pauses the search without ending it.
-			if (findControlName != "" && enabled == tmpEnabledState) {
+			if (findControlName != "" && enabled) {
 				gameObj = GameObject.Find(findControlName);
 				if (gameObj != null) {
 					if (resetPosition) {

@@ -14,11 +14,9 @@ public class TutorialDoWaitForEndRound : MonoBehaviour {
 			objBallManager = GameObject.Find("GameManager").GetComponent<BallManager>();
 	}
 	public virtual IEnumerator DoWaitForEndRound() {
-		bool tmpRoundWaitState = true;
-		
 		// A second call while already waiting returns at once, so only one message is sent per
 		// finished round.
-		if (waitingRoundFinish == tmpRoundWaitState)
+		if (waitingRoundFinish)
 			yield break;
 		
 		waitingRoundFinish = true;
@@ -26,7 +24,7 @@ public class TutorialDoWaitForEndRound : MonoBehaviour {
 			// Yields before checking, so a round that can already throw a ball still waits at
 			// least one frame.
 			yield return null;
-			if (objBallManager.CanThrowNewBall() == true) {
+			if (objBallManager.CanThrowNewBall()) {
 				DoSendMessage();
 				break;
 			}

@@ -15,10 +15,8 @@ public class TutorialDoWaitForPowerUp : MonoBehaviour {
 			objBallManager = GameObject.Find("GameManager").GetComponent<BallManager>();
 	}
 	public virtual IEnumerator DoWaitForPowerUp() {
-		bool tmpRoundWaitState = true;
-		
 		// Guards against overlapping waits; repeated calls while waiting do nothing.
-		if (waitingPowerUpFinish == tmpRoundWaitState)
+		if (waitingPowerUpFinish)
 			yield break;
 		
 		waitingPowerUpFinish = true;
@@ -51,15 +49,13 @@ public class TutorialDoWaitForPowerUp : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator DoWaitForPowerUpEndRound() {
-		bool tmpRoundWaitState = true;
-		
-		if (waitingRoundFinish == tmpRoundWaitState)
+		if (waitingRoundFinish)
 			yield break;
 		
 		waitingRoundFinish = true;
 		while (true) {
 			yield return null;
-			if (objBallManager.CanThrowNewBall() == true) {
+			if (objBallManager.CanThrowNewBall()) {
 				break;
 			}
 		}
