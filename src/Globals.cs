@@ -306,9 +306,9 @@ public class Globals : MonoBehaviour
 		for (int i=0;i<levelsInfo.Length;i++)
 		{
 			// Do not save 'levelunlocked' of levels marked 'comin soon' (or previous value will remain unchanged)
-			int	isComingSoon = (levelsInfo[i].comingSoon) ? 0 : 1;
+			int	notComingSoon = (levelsInfo[i].comingSoon) ? 0 : 1;
 			// A coming-soon chapter is written as 0 even if unlocked in memory.
-			PlayerPrefs.SetInt("LUnlck_" + i, (levelsInfo[i].levelUnlocked) ? isComingSoon : 0);
+			PlayerPrefs.SetInt("LUnlck_" + i, (levelsInfo[i].levelUnlocked) ? notComingSoon : 0);
 		}
 	}
 	
@@ -486,81 +486,81 @@ public class Globals : MonoBehaviour
 	public static int UnlockNextBoard(bool applyToSelectedLevelAndBoard)
 	{
 		// For the rest, save current stats
-		int	x = selectedBoard;
-		int	y = selectedLevel;
-		int	z = -1;
+		int	board = selectedBoard;
+		int	level = selectedLevel;
+		int	result = -1;
 		
 		// 1) Save current values
-		SaveBoardStats(y, x);
+		SaveBoardStats(level, board);
 
 		// 2.1) Check if there is at least one more board within the chapter
-		if (x < (levelsInfo[y].boards.Length - 1))
+		if (board < (levelsInfo[level].boards.Length - 1))
 		{
 			// 2.1.1) Yes, unlock next board
-			x++;
+			board++;
 			
 			// 2.1.2) The board itself
-			levelsInfo[y].boards[x].boardUnlocked = true;
+			levelsInfo[level].boards[board].boardUnlocked = true;
 			
 			// 2.1.3) Save board now unlocked
-			SaveBoardStats(y, x);
+			SaveBoardStats(level, board);
 			
 			// 2.1.4) Chapter is already unlocked, simply load the selection menu
-			z = 0;
+			result = 0;
 		}
 		// 2.2) This is the last board within the chapter, is there anymore chapters?
-		else if (y < (levelsInfo.Length - 1))
+		else if (level < (levelsInfo.Length - 1))
 		{
 			// 2.2.1) Yes, (try to) unlock next chapter
-			x = 0;
+			board = 0;
 			// Assumes the next chapter has at least one board.
-			y++;
+			level++;
 
 			// 2.2.2) Check if next chapter is valid
-			if (!levelsInfo[y].comingSoon)
+			if (!levelsInfo[level].comingSoon)
 			{
 				// 2.2.3) Yes, unlock chapter
-				levelsInfo[y].levelUnlocked = true;
+				levelsInfo[level].levelUnlocked = true;
 				
 				// 2.2.4) The board itself
-				levelsInfo[y].boards[x].boardUnlocked = true;
+				levelsInfo[level].boards[board].boardUnlocked = true;
 				
 				// 2.2.5) Save board now unlocked
 				SaveLevelStats();
-				SaveBoardStats(y, x);
+				SaveBoardStats(level, board);
 				
 				// 2.2.6) Chapter is already unlocked, simply load the selection menu
-				z = 1;
+				result = 1;
 			}
 			else // Leave 
-				z = 3;
+				result = 3;
 		}
 		// 3) End of game!
 		else
 		{
 			SaveLevelStats();
-			SaveBoardStats(y, x);
+			SaveBoardStats(level, board);
 			
-			z = 2;
+			result = 2;
 		}
 		
 		// Apply changes
 		if (applyToSelectedLevelAndBoard)
 		{
-			selectedLevel = y;
-			selectedBoard = x;
+			selectedLevel = level;
+			selectedBoard = board;
 		}
 		
-		return z;
+		return result;
 	}
 	
 	public static void AdvanceToNextBoardAndLoad()
 	{
 		// Unlock the next board and decide the correct level to operate with
-		int	nextLevel = UnlockNextBoard(true);
+		int	unlockResult = UnlockNextBoard(true);
 		
 		// These codes must match the return values of UnlockNextBoard.
-		switch (nextLevel)
+		switch (unlockResult)
 		{
 			case 0: // Load next Board screen
 				Application.LoadLevel("4_2D Game");
