@@ -425,16 +425,3 @@ public class FxTextType {
 		public UseFloat finalAlpha = new UseFloat(1.0f);
 	}
 }
-
-[Serializable]
-public class FxText : MonoBehaviour {
-	public FxTextType[] fxText;
-	
-	public virtual void Start () {
-		// Replaces any array assigned in the Inspector; both slots start null.
-		fxText = new FxTextType[2];
-	}
-	
-	public virtual void Main () {
-	}
-}

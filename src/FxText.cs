@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityScript.Lang;
 
 [Serializable]
 public class ClassBoardsInfo {
@@ -20,4 +19,17 @@ public class ClassLevelsInfo {
 	public bool levelUnlocked;
 	public bool bonusLevel;
 	public ClassBoardsInfo[] boards;
+}
+
+[Serializable]
+public class FxText : MonoBehaviour {
+	public FxTextType[] fxText;
+	
+	public virtual void Start () {
+		// Replaces any array assigned in the Inspector; both slots start null.
+		fxText = new FxTextType[2];
+	}
+	
+	public virtual void Main () {
+	}
 }
