@@ -351,9 +351,6 @@ public class FxManager : MonoBehaviour {
 			Destroy(objText, messageTime);
 		}
 	}
-	
-	public virtual void Main () {
-	}
 }
 
 [Serializable]

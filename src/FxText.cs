@@ -29,7 +29,4 @@ public class FxText : MonoBehaviour {
 		// Replaces any array assigned in the Inspector; both slots start null.
 		fxText = new FxTextType[2];
 	}
-	
-	public virtual void Main () {
-	}
 }

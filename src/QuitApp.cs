@@ -29,7 +29,4 @@ public class QuitApp : MonoBehaviour {
 	        yield return null;
 		}
 	}
-
-	public virtual void Main () {
-	}
 }

@@ -40,8 +40,4 @@ public class SetupBoardSelect : MonoBehaviour {
 			}
 		}
 	}
-	
-	public virtual void Main () {
-	
-	}
 }

@@ -43,8 +43,4 @@ public class SetupSelectMenu : MonoBehaviour {
 			objFrameLevel.SyncComponents();
 		}
 	}
-	
-	public virtual void Main () {
-	
-	}
 }

@@ -38,8 +38,4 @@ public class TutorialAttachToControl : MonoBehaviour {
 			yield return null;
 		}
 	}
-	
-	public virtual void Main () {
-	
-	}
 }

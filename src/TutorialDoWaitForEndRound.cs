@@ -41,8 +41,4 @@ public class TutorialDoWaitForEndRound : MonoBehaviour {
 			SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		}
 	}
-	
-	public virtual void Main () {
-	
-	}
 }

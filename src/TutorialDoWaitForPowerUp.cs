@@ -72,8 +72,4 @@ public class TutorialDoWaitForPowerUp : MonoBehaviour {
 			SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		}
 	}
-	
-	public virtual void Main () {
-	
-	}
 }
