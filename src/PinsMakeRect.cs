@@ -90,7 +90,6 @@ public class PinsMakeRect : MonoBehaviour
 		float distX = size.x / numCols;
 		float distY = size.y / numRows;
 		GameObject objPin = null;
-		int curIdx = 0;
 		
 		// Prepare indices
 		int idx = 0;
@@ -110,7 +109,6 @@ public class PinsMakeRect : MonoBehaviour
 				if(CanCreatePin(idx + col + 1))
 				{
 					// Create pin
-					curIdx = row * numCols + col;
 					objPin = (GameObject) Object.Instantiate(pinTemplate);
 					(objPin.GetComponent(typeof(ObjPin)) as ObjPin).pinType = tPinType.Undefined;
 					objPin.transform.parent = transform;
